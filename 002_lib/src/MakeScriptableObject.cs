@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Has no members and is not a ScriptableObject.
+/// </summary>
+public class MakeScriptableObject
+{
+    
+}
