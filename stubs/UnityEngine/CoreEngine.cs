@@ -101,7 +101,7 @@ namespace UnityEngine
         }
     }
 
-    public static class EngineHost
+    public static partial class EngineHost
     {
         class PendingInvoke
         {
@@ -122,6 +122,9 @@ namespace UnityEngine
 
         /// <summary>Raised by Reset so that static registries of the stand-ins can clear themselves.</summary>
         public static event Action Resetting;
+
+        /// <summary>Exceptions thrown by scripts during frames: logged and kept, and the frame goes on, as in Unity.</summary>
+        public static readonly List<Exception> Errors = new List<Exception>();
 
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
@@ -149,6 +152,8 @@ namespace UnityEngine
             levelLoadTime = 0f;
             QuitRequested = false;
             BuildScenes.Clear();
+            Errors.Clear();
+            BundleAssets.Clear();
             SceneManager.ResetScenes(firstScene);
         }
 
@@ -171,13 +176,13 @@ namespace UnityEngine
                     if (!b.onEnableSent) continue;
                 }
                 b.started = true;
-                SendMessageTo(b, "Start");
+                Guarded(() => SendMessageTo(b, "Start"));
             }
 
             List<MonoBehaviour> scripts = LiveScripts();
             foreach (MonoBehaviour mb in scripts)
             {
-                if (mb && mb.started && mb.isActiveAndEnabled) SendMessageTo(mb, "Update");
+                if (mb && mb.started && mb.isActiveAndEnabled) Guarded(() => SendMessageTo(mb, "Update"));
             }
 
             RunCoroutines(false);
@@ -185,10 +190,10 @@ namespace UnityEngine
 
             foreach (MonoBehaviour mb in scripts)
             {
-                if (mb && mb.started && mb.isActiveAndEnabled) SendMessageTo(mb, "LateUpdate");
+                if (mb && mb.started && mb.isActiveAndEnabled) Guarded(() => SendMessageTo(mb, "LateUpdate"));
             }
 
-            FrameTick?.Invoke();
+            Guarded(() => FrameTick?.Invoke());
             RunCoroutines(true);
             RunDestroys();
         }
@@ -226,6 +231,19 @@ namespace UnityEngine
                 var data = new PointerEventData(EventSystem.current);
                 foreach (IPointerClickHandler h in handlers) h.OnPointerClick(data);
                 return;
+            }
+        }
+
+        static void Guarded(Action call)
+        {
+            try
+            {
+                call();
+            }
+            catch (Exception e)
+            {
+                Errors.Add(e);
+                Debug.LogError(e);
             }
         }
 
@@ -348,7 +366,7 @@ namespace UnityEngine
                     continue;
                 }
                 if (IsWaiting(co, endOfFrame)) continue;
-                Advance(co);
+                Guarded(() => Advance(co));
             }
         }
 
@@ -436,7 +454,7 @@ namespace UnityEngine
                 }
                 if (inv.repeat > 0f) inv.at += inv.repeat;
                 else invokes.Remove(inv);
-                SendMessageTo(inv.target, inv.method);
+                Guarded(() => SendMessageTo(inv.target, inv.method));
             }
         }
     }

@@ -217,7 +217,7 @@ namespace UnityEngine
             }
             Type type = value.GetType();
             if (type.IsPrimitive || type.IsEnum || type.IsValueType) return value;
-            if (type.Namespace == "UnityEngine.Events") return Activator.CreateInstance(type);
+            if (value is Events.UnityEventBase) return Activator.CreateInstance(type);
             if (value is Array array)
             {
                 Array copy = Array.CreateInstance(type.GetElementType(), array.Length);

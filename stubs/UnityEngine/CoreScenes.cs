@@ -27,8 +27,11 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded => data != null && data.loaded;
         public bool IsValid() => data != null;
 
-        public GameObject[] GetRootGameObjects() =>
-            GameObject.live.Where(go => go && go.transform.parent == null && go.scene == this).ToArray();
+        public GameObject[] GetRootGameObjects()
+        {
+            Scene self = this;
+            return GameObject.live.Where(go => go && go.transform.parent == null && go.scene == self).ToArray();
+        }
 
         public static bool operator ==(Scene a, Scene b) => ReferenceEquals(a.data, b.data);
         public static bool operator !=(Scene a, Scene b) => !(a == b);

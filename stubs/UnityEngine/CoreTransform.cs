@@ -173,6 +173,8 @@ namespace UnityEngine
 
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
 
+        public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
+
         public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
@@ -184,12 +186,16 @@ namespace UnityEngine
 
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 
-        public void LookAt(Transform target) => LookAt(target.position);
+        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 
-        public void LookAt(Vector3 worldPosition)
+        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
+
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 dir = worldPosition - position;
-            if (dir != Vector3.zero) rotation = Quaternion.LookRotation(dir);
+            if (dir != Vector3.zero) rotation = Quaternion.LookRotation(dir, worldUp);
         }
     }
 

@@ -1,0 +1,94 @@
+// Plain stand-in for Unity's AudioClip and AudioSource: no sound is made, a source only keeps its
+// clip, volume and play state, and its time runs on with the frames until the clip has ended.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        public int samples { get; private set; }
+        public int channels { get; private set; } = 1;
+        public int frequency { get; private set; } = 44100;
+
+        // Seconds; a clip made without samples has length 0.
+        public float length => frequency > 0 ? (float)samples / frequency : 0f;
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        static readonly List<AudioSource> sources = new List<AudioSource>();
+
+        float volumeValue = 1f;
+        bool playing;
+
+        public AudioClip clip;
+        public bool mute;
+        public bool loop;
+
+        // Seconds played of the current clip.
+        public float time;
+
+        static AudioSource()
+        {
+            EngineHost.FrameTick += Advance;
+            EngineHost.Resetting += sources.Clear;
+        }
+
+        public AudioSource()
+        {
+            sources.Add(this);
+        }
+
+        // Clamped to 0..1, as in Unity.
+        public float volume
+        {
+            get { return volumeValue; }
+            set { volumeValue = Mathf.Clamp01(value); }
+        }
+
+        public bool isPlaying => playing;
+
+        public void Play()
+        {
+            time = 0f;
+            playing = clip != null;
+        }
+
+        public void Stop()
+        {
+            playing = false;
+            time = 0f;
+        }
+
+        public void Pause()
+        {
+            playing = false;
+        }
+
+        public void UnPause()
+        {
+            if (clip != null) playing = true;
+        }
+
+        // Sound runs on real time, whatever Time.timeScale is. A clip of length 0 plays until
+        // stopped.
+        static void Advance()
+        {
+            sources.RemoveAll(s => s.destroyed);
+            foreach (AudioSource s in sources.ToArray())
+            {
+                if (!s.playing || !s.isActiveAndEnabled || s.clip == null) continue;
+                s.time += Time.unscaledDeltaTime;
+                float length = s.clip.length;
+                if (length <= 0f || s.time < length) continue;
+                if (s.loop) s.time %= length;
+                else s.Stop();
+            }
+        }
+    }
+}
