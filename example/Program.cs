@@ -1,0 +1,70 @@
+// The start: the engine is not here, so this does the engine's part for the app's first scene.
+// It builds the boot scene as the engine would load it (the persistent managers and the
+// BootDownloader with its pack), points the settings at a folder and at the content server, then
+// runs frames until BookMenu is loaded, printing the popups, the progress and the scenes loaded.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using lib;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        string server = args.Length > 0 ? args[0] : "http://127.0.0.1:8000/";
+        string folder = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "lessons-example");
+        Application.persistentDataPath = folder;
+        EngineHost.Reset("Boot");
+
+        bool bookMenu = false;
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            Console.WriteLine("Scene loaded: " + scene.name + " (" + mode + ")");
+            bookMenu |= scene.name == "BookMenu";
+        };
+
+        // The boot scene, with the Inspector's values set before it wakes.
+        var boot = new GameObject("Boot");
+        boot.SetActive(false);
+        MainSettings settings = Add<MainSettings>(boot, "MainSettings");
+        settings.DEFAULT_PATH = folder;
+        settings.SERVER_URL = server;
+        Add<SaveLoadManager>(boot, "SaveLoadManager");
+        Add<EventManager>(boot, "EventManager");
+        Add<PopupManager>(boot, "PopupManager");
+        Add<AssetBundleLoader>(boot, "AssetBundleLoader");
+        BootDownloader downloader = Add<BootDownloader>(boot, "BootDownloader");
+        downloader.bootCanvas = new GameObject("BootCanvas");
+        downloader.bootCanvas.transform.SetParent(boot.transform, false);
+        downloader.files.Add(new DLC { id = "bookmenu", name = "Book menu", fileName = "Assets.zip" });
+        Console.WriteLine("Content server: " + server + ", content folder: " + folder);
+        boot.SetActive(true);
+
+        var shown = new Dictionary<PopupWindow, string>();
+        for (int frame = 0; frame < 6000 && !bookMenu && !EngineHost.QuitRequested; frame++)
+        {
+            EngineHost.Step();
+            foreach (PopupWindow popup in UnityEngine.Object.FindObjectsOfType<PopupWindow>())
+            {
+                string text = popup.title.text + " " + popup.info.text;
+                if (shown.TryGetValue(popup, out string before) && before == text) continue;
+                shown[popup] = text;
+                Console.WriteLine("Popup " + popup.name + ": " + text.Trim());
+            }
+            // With no network the boot asks whether to retry; the example answers no, which quits.
+            PopupWindow failed = UnityEngine.Object.FindObjectOfType<PopupWindow>();
+            if (failed != null && failed.name == "actionPopup2") EngineHost.Click(failed.no.gameObject);
+        }
+        Console.WriteLine(bookMenu ? "Boot finished: BookMenu is open." : "Boot did not reach BookMenu.");
+        return bookMenu ? 0 : 1;
+    }
+
+    static T Add<T>(GameObject parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go.AddComponent<T>();
+    }
+}
