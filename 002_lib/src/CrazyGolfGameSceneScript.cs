@@ -167,6 +167,7 @@ public class CrazyGolfGameSceneScript : MonoBehaviour
 
 
         shotButton.onClick.AddListener(ShotClick);
+        skipAnswer.onClick.AddListener(SkipAnswerClick);
         continueButton.onClick.AddListener(ContinueClick);
         restart.onClick.AddListener(RestartClick);
         goToResults.onClick.AddListener(GoToResultsClick);

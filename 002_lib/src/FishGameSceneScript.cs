@@ -182,6 +182,7 @@ public class FishGameSceneScript : MonoBehaviour
         AnswersPanel.transform.localPosition = new Vector3(startXPositionOfAnswers - 650, AnswersPanel.transform.localPosition.y, AnswersPanel.transform.localPosition.z);
 
         shotButton.onClick.AddListener(ShotClick);
+        skipAnswer.onClick.AddListener(SkipAnswerClick);
         restart.onClick.AddListener(RestartClick);
         goToResults.onClick.AddListener(GoToResultsClick);
         checkFinalPanel.onClick.AddListener(CheckFinalPanelClick);

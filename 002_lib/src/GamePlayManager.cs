@@ -75,6 +75,7 @@ public class GamePlayManager : MonoBehaviour
         shotButton.onClick.AddListener(delegate { ShotClick(); });
         continueButton.onClick.AddListener(delegate { ContinueClick(); });
         goToResults.onClick.AddListener(delegate { GoToResultsClick(); });
+        skipAnswer.onClick.AddListener(delegate { SkipAnswerClick(); });
 
     }
     protected virtual void GoToResultsClick()

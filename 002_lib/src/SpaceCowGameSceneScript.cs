@@ -155,6 +155,7 @@ public class SpaceCowGameSceneScript : MonoBehaviour {
         AnswersPanel.transform.localPosition = new Vector3(AnswersPanel.transform.localPosition.x, startYPositionOfAnswers + 680, AnswersPanel.transform.localPosition.z);
 
         shotButton.onClick.AddListener(ShotClick);
+        skipAnswer.onClick.AddListener(SkipAnswerClick);
         continueButton.onClick.AddListener(ContinueClick);
         restart.onClick.AddListener(RestartClick);
         goToResults.onClick.AddListener(GoToResultsClick);

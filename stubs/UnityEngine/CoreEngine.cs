@@ -220,7 +220,10 @@ namespace UnityEngine
             return condition();
         }
 
-        /// <summary>A pointer click on the object: the first object up the tree that handles clicks gets it.</summary>
+        /// <summary>
+        /// A pointer click on the object: the first object up the tree that handles clicks gets it.
+        /// As with Unity's event system, an exception in a handler is logged, not thrown.
+        /// </summary>
         public static void Click(GameObject go)
         {
             for (Transform t = go.transform; t != null; t = t.parent)
@@ -229,7 +232,7 @@ namespace UnityEngine
                     .Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
                 if (handlers.Count == 0) continue;
                 var data = new PointerEventData(EventSystem.current);
-                foreach (IPointerClickHandler h in handlers) h.OnPointerClick(data);
+                foreach (IPointerClickHandler h in handlers) Guarded(() => h.OnPointerClick(data));
                 return;
             }
         }

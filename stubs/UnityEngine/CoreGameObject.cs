@@ -102,6 +102,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(type)) return transform;
             var c = (Component)Activator.CreateInstance(type, true);
+            if (type.Assembly != typeof(Component).Assembly) JsonUtility.FillSerializedDefaults(c, 0);
             c.Attach(this);
             components.Add(c);
             return c;

@@ -58,6 +58,20 @@ namespace UnityEngine
             }
         }
 
+        // Unity's serializer leaves no serialized string, array, list or [Serializable] object null.
+        internal static void FillSerializedDefaults(object target, int depth)
+        {
+            if (depth > 7) return;
+            foreach (FieldInfo f in Fields(target.GetType()))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(target) != null || t.IsValueType || typeof(Object).IsAssignableFrom(t)) continue;
+                object value = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t);
+                if (!t.IsArray && !IsList(t) && t != typeof(string)) FillSerializedDefaults(value, depth + 1);
+                f.SetValue(target, value);
+            }
+        }
+
         static JsonNode Write(object value, Type type)
         {
             if (value == null)

@@ -1,6 +1,6 @@
 // Plain stand-in for Unity's physics types: Rigidbody, Collision, ContactPoint, Physics, Ray and
 // RaycastHit. There is no simulation: a rigidbody only keeps the spin torques give it, collisions are
-// made and delivered by the host, and a raycast hits nothing.
+// made and delivered by the host, and a raycast hits only box colliders.
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
@@ -64,16 +64,48 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Transform transform { get; }
+        public Transform transform { get; internal set; }
+    }
+
+    // A box in its object's own space (position, rotation and scale apply), for raycasts only.
+    public class BoxCollider : Component
+    {
+        public Vector3 center = Vector3.zero;
+        public Vector3 size = Vector3.one;
     }
 
     public static class Physics
     {
-        // No colliders are simulated, so nothing is ever hit.
+        // The nearest box collider of an active object along the ray.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit();
-            return false;
+            float nearest = float.MaxValue;
+            foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                // The ray in the box's space; a point's distance along it stays the same.
+                Vector3 o = box.transform.InverseTransformPoint(ray.origin) - box.center;
+                Vector3 d = box.transform.InverseTransformPoint(ray.origin + ray.direction) - box.center - o;
+                float[] from = { o.x, o.y, o.z }, dir = { d.x, d.y, d.z }, half = { box.size.x / 2f, box.size.y / 2f, box.size.z / 2f };
+                float enter = 0f, exit = float.MaxValue;
+                for (int i = 0; i < 3; i++)
+                {
+                    if (dir[i] == 0f)
+                    {
+                        if (from[i] < -half[i] || from[i] > half[i]) exit = -1f;
+                        continue;
+                    }
+                    float a = (-half[i] - from[i]) / dir[i], b = (half[i] - from[i]) / dir[i];
+                    enter = Mathf.Max(enter, Mathf.Min(a, b));
+                    exit = Mathf.Min(exit, Mathf.Max(a, b));
+                }
+                if (enter <= exit && enter < nearest)
+                {
+                    nearest = enter;
+                    hitInfo.transform = box.transform;
+                }
+            }
+            return hitInfo.transform != null;
         }
     }
 }
