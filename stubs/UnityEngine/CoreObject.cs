@@ -88,7 +88,10 @@ namespace UnityEngine
                     if (c && type.IsInstanceOfType(c)) found.Add(c);
                 }
             }
-            return found.ToArray();
+            // The array has the asked type, so callers may cast it as they can in Unity.
+            var typed = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(typed);
+            return typed;
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false);

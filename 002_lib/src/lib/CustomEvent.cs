@@ -1,0 +1,10 @@
+namespace lib
+{
+    /// <summary>
+    /// Base of every event sent through the EventManager; listeners are picked by the event's own
+    /// type.
+    /// </summary>
+    public class CustomEvent
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace lib
+{
+    /// <summary>
+    /// Asks the running activity to start over. Carries no data.
+    /// </summary>
+    public class RestartEvent : CustomEvent
+    {
+    }
+}
