@@ -18,6 +18,8 @@ public class PlayOneWord : MonoBehaviour, IPointerClickHandler
     /// </summary>
     static GameObject currentPlayingWord;
     static Coroutine coroutine;
+    // The button that started the coroutine: only that behaviour can stop it.
+    static PlayOneWord playingButton;
     private void Awake()
     {
         PlayOneWordVars = this;
@@ -39,6 +41,7 @@ public class PlayOneWord : MonoBehaviour, IPointerClickHandler
         currentPlayingWord.GetComponent<WordContainer>().highlight.rectTransform.sizeDelta = new Vector2(1060, currentPlayingWord.GetComponent<RectTransform>().rect.height + 10);
 
         coroutine = StartCoroutine(OnAudioComplete());
+        playingButton = this;
     }
 
     public void ResetPreviousPlayingAudio()
@@ -46,10 +49,10 @@ public class PlayOneWord : MonoBehaviour, IPointerClickHandler
         if (currentPlayingWord != null)
         {
             currentPlayingWord.GetComponent<WordContainer>().highlight.gameObject.SetActive(false);
-            GetComponentInParent<AudioSource>().Stop();
+            playingButton.GetComponentInParent<AudioSource>().Stop();
             // Stopping the coroutine keeps the stopped word from counting as played and starting
             // the next one.
-            StopCoroutine(coroutine);
+            playingButton.StopCoroutine(coroutine);
         }
     }
 

@@ -336,9 +336,10 @@ namespace UnityEngine
             return co;
         }
 
+        // A coroutine stops only through the behaviour that runs it, as in Unity.
         internal static void StopCoroutine(MonoBehaviour owner, Coroutine co)
         {
-            if (co == null) return;
+            if (co == null || !ReferenceEquals(co.owner, owner)) return;
             co.done = true;
             coroutines.Remove(co);
         }

@@ -143,6 +143,8 @@ namespace UnityEngine
             foreach (var pair in map.ToList())
             {
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
+                // The copy is a new object: it wakes and starts on its own.
+                if (pair.Value is Behaviour b) b.awoken = b.started = b.onEnableSent = false;
             }
             Transform t = copy.transform;
             t.CopyPlacement(source.transform);
