@@ -55,12 +55,13 @@ namespace DG.Tweening
             get { return !killed; }
         }
 
-        public void Play()
+        // Called through TweenExtensions, as in DOTween.
+        internal void Play()
         {
             if (!killed) playing = true;
         }
 
-        public void Pause()
+        internal void Pause()
         {
             if (!killed) playing = false;
         }
@@ -174,6 +175,26 @@ namespace DG.Tweening
                 t.Advance(Time.deltaTime);
             }
             running.RemoveAll(t => !t.active);
+        }
+    }
+
+    /// <summary>
+    /// Play and Pause extend Tween as in DOTween, where a null tween is only warned about.
+    /// </summary>
+    public static class TweenExtensions
+    {
+        public static T Play<T>(this T t) where T : Tween
+        {
+            if (t == null) Debug.LogWarning("DOTween: this tween is null or invalid");
+            else t.Play();
+            return t;
+        }
+
+        public static T Pause<T>(this T t) where T : Tween
+        {
+            if (t == null) Debug.LogWarning("DOTween: this tween is null or invalid");
+            else t.Pause();
+            return t;
         }
     }
 

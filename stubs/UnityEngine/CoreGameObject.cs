@@ -210,19 +210,25 @@ namespace UnityEngine
 
         public static GameObject[] FindGameObjectsWithTag(string tag) => live.Where(go => go && go.activeInHierarchy && go.tag == tag).ToArray();
 
+        // The whole tree is disabled first, then each object gets OnDestroy, as in Unity.
         internal override void DestroyNow()
         {
             if (destroyed) return;
-            foreach (Transform child in transform.children.ToList()) child.gameObject.DestroyNow();
-            bool wasActive = activeInHierarchy;
+            if (activeInHierarchy) Deactivate();
+            DestroyTree();
+            transform.SetParentSilently(null);
+        }
+
+        void DestroyTree()
+        {
             foreach (Component c in components.ToList())
             {
-                if (c is Behaviour b) b.Destroyed(wasActive);
+                if (c is Behaviour b) b.Destroyed(false);
             }
+            foreach (Transform child in transform.children.ToList()) child.gameObject.DestroyTree();
             foreach (Component c in components) c.destroyed = true;
-            transform.SetParentSilently(null);
             live.Remove(this);
-            base.DestroyNow();
+            destroyed = true;
         }
     }
 
