@@ -17,7 +17,15 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null) return "";
-            return Write(obj, obj.GetType()).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
+            JsonNode node = Write(obj, obj.GetType());
+            // A MonoBehaviour or ScriptableObject given itself is written field by field, as Unity does.
+            if (obj is Object)
+            {
+                var fields = new JsonObject();
+                foreach (FieldInfo f in Fields(obj.GetType())) fields[f.Name] = Write(f.GetValue(obj), f.FieldType);
+                node = fields;
+            }
+            return node.ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
         }
 
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
@@ -65,8 +73,9 @@ namespace UnityEngine
             foreach (FieldInfo f in Fields(target.GetType()))
             {
                 Type t = f.FieldType;
-                if (f.GetValue(target) != null || t.IsValueType || typeof(Object).IsAssignableFrom(t)) continue;
-                object value = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t);
+                if (t.IsValueType || typeof(Object).IsAssignableFrom(t)) continue;
+                // An object already set by an initialiser gets its own fields filled too.
+                object value = f.GetValue(target) ?? (t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t));
                 if (!t.IsArray && !IsList(t) && t != typeof(string)) FillSerializedDefaults(value, depth + 1);
                 f.SetValue(target, value);
             }
