@@ -25,22 +25,19 @@ public static class Program
             bookMenu |= scene.name == "BookMenu";
         };
 
-        // The boot scene, with the Inspector's values set before it wakes.
-        var boot = new GameObject("Boot");
-        boot.SetActive(false);
-        MainSettings settings = Add<MainSettings>(boot, "MainSettings");
+        // The boot scene's objects, each with the Inspector's values set before it wakes.
+        MainSettings settings = Add<MainSettings>("MainSettings");
         settings.DEFAULT_PATH = folder;
         settings.SERVER_URL = server;
-        Add<SaveLoadManager>(boot, "SaveLoadManager");
-        Add<EventManager>(boot, "EventManager");
-        Add<PopupManager>(boot, "PopupManager");
-        Add<AssetBundleLoader>(boot, "AssetBundleLoader");
-        BootDownloader downloader = Add<BootDownloader>(boot, "BootDownloader");
+        Add<SaveLoadManager>("SaveLoadManager");
+        Add<EventManager>("EventManager");
+        Add<PopupManager>("PopupManager");
+        Add<AssetBundleLoader>("AssetBundleLoader");
+        BootDownloader downloader = Add<BootDownloader>("BootDownloader");
         downloader.bootCanvas = new GameObject("BootCanvas");
-        downloader.bootCanvas.transform.SetParent(boot.transform, false);
         downloader.files.Add(new DLC { id = "bookmenu", name = "Book menu", fileName = "Assets.zip" });
         Console.WriteLine("Content server: " + server + ", content folder: " + folder);
-        boot.SetActive(true);
+        foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects()) root.SetActive(true);
 
         var shown = new Dictionary<PopupWindow, string>();
         for (int frame = 0; frame < 6000 && !bookMenu && !EngineHost.QuitRequested; frame++)
@@ -61,10 +58,10 @@ public static class Program
         return bookMenu ? 0 : 1;
     }
 
-    static T Add<T>(GameObject parent, string name) where T : Component
+    static T Add<T>(string name) where T : Component
     {
         var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
+        go.SetActive(false);
         return go.AddComponent<T>();
     }
 }

@@ -12,14 +12,13 @@ public class MainSettings : MonoBehaviour
     {
         get
         {
-            // Made on first use when no scene holds one, and kept across scene loads.
+            // Made on first use when no scene holds one. Awake keeps it across scene loads.
             if (instance == null)
             {
                 instance = FindObjectOfType<MainSettings>();
                 if (instance == null)
                 {
                     instance = new GameObject("MainSettings").AddComponent<MainSettings>();
-                    DontDestroyOnLoad(instance.gameObject);
                 }
             }
             return instance;
@@ -58,6 +57,7 @@ public class MainSettings : MonoBehaviour
             Destroy(this);
             return;
         }
+        DontDestroyOnLoad(gameObject);
 
         if (string.IsNullOrEmpty(DEFAULT_PATH))
             DEFAULT_PATH = Application.persistentDataPath;

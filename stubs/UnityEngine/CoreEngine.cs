@@ -136,9 +136,13 @@ namespace UnityEngine
         public static void Reset(string firstScene = "Main")
         {
             Resetting?.Invoke();
-            foreach (GameObject go in GameObject.live.ToList())
+            // Objects made by OnDisable or OnDestroy while tearing down are destroyed too.
+            for (int round = 0; round < 10 && GameObject.live.Count > 0; round++)
             {
-                if (go && go.transform.parent == null) go.DestroyNow();
+                foreach (GameObject go in GameObject.live.ToList())
+                {
+                    if (go && go.transform.parent == null) go.DestroyNow();
+                }
             }
             GameObject.live.Clear();
             pendingStart.Clear();

@@ -18,14 +18,13 @@ namespace lib
         {
             get
             {
-                // Made on first use when no scene holds one, and kept across scene loads.
+                // Made on first use when no scene holds one. Awake keeps it across scene loads.
                 if (instance == null)
                 {
                     instance = FindObjectOfType<AssetBundleLoader>();
                     if (instance == null)
                     {
                         instance = new GameObject("AssetBundleLoader").AddComponent<AssetBundleLoader>();
-                        DontDestroyOnLoad(instance.gameObject);
                     }
                 }
                 return instance;
@@ -46,7 +45,11 @@ namespace lib
             if (instance == null)
                 instance = this;
             else if (instance != this)
+            {
                 Destroy(this);
+                return;
+            }
+            DontDestroyOnLoad(gameObject);
         }
 
         /// <summary>

@@ -16,14 +16,13 @@ namespace lib
         {
             get
             {
-                // Made on first use when no scene holds one, and kept across scene loads.
+                // Made on first use when no scene holds one. Awake keeps it across scene loads.
                 if (instance == null)
                 {
                     instance = FindObjectOfType<EventManager>();
                     if (instance == null)
                     {
                         instance = new GameObject("EventManager").AddComponent<EventManager>();
-                        DontDestroyOnLoad(instance.gameObject);
                     }
                 }
                 return instance;
@@ -45,6 +44,7 @@ namespace lib
                 Destroy(this);
                 return;
             }
+            DontDestroyOnLoad(gameObject);
 
             audioSource = gameObject.AddComponent<AudioSource>();
             AddListener<SoundClipEvent>(playClip);

@@ -19,14 +19,13 @@ namespace lib
         {
             get
             {
-                // Made on first use when no scene holds one, and kept across scene loads.
+                // Made on first use when no scene holds one. Awake keeps it across scene loads.
                 if (instance == null)
                 {
                     instance = FindObjectOfType<PopupManager>();
                     if (instance == null)
                     {
                         instance = new GameObject("PopupManager").AddComponent<PopupManager>();
-                        DontDestroyOnLoad(instance.gameObject);
                     }
                 }
                 return instance;
@@ -42,6 +41,7 @@ namespace lib
                 Destroy(this);
                 return;
             }
+            DontDestroyOnLoad(gameObject);
 
             if (GetComponent<Canvas>() == null)
                 gameObject.AddComponent<Canvas>();
