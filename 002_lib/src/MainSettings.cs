@@ -1,30 +1,12 @@
 using UnityEngine;
+using lib;
 
 /// <summary>
 /// Singleton holding the app's settings: where lesson content lives and is fetched from, the sound
 /// levels, and the way back from the irregular verbs and favourites screens.
 /// </summary>
-public class MainSettings : MonoBehaviour
+public class MainSettings : Singleton<MainSettings>
 {
-    private static MainSettings instance;
-
-    public static MainSettings Instance
-    {
-        get
-        {
-            // Made on first use when no scene holds one. Awake keeps it across scene loads.
-            if (instance == null)
-            {
-                instance = FindObjectOfType<MainSettings>();
-                if (instance == null)
-                {
-                    instance = new GameObject("MainSettings").AddComponent<MainSettings>();
-                }
-            }
-            return instance;
-        }
-    }
-
     // Folder the lesson packs are unpacked into; empty means Application.persistentDataPath.
     public string DEFAULT_PATH;
     // Content shipped with the app: packs count as present when their folder exists, and nothing
@@ -50,14 +32,8 @@ public class MainSettings : MonoBehaviour
 
     void Awake()
     {
-        if (instance == null)
-            instance = this;
-        else if (instance != this)
-        {
-            Destroy(this);
+        if (!claimInstance())
             return;
-        }
-        DontDestroyOnLoad(gameObject);
 
         if (string.IsNullOrEmpty(DEFAULT_PATH))
             DEFAULT_PATH = Application.persistentDataPath;

@@ -10,27 +10,8 @@ namespace lib
     /// path such as "lesson1/menu" names the file DEFAULT_PATH/lesson1/menu. Each bundle is loaded
     /// once and kept.
     /// </summary>
-    public class AssetBundleLoader : MonoBehaviour
+    public class AssetBundleLoader : Singleton<AssetBundleLoader>
     {
-        private static AssetBundleLoader instance;
-
-        public static AssetBundleLoader Instance
-        {
-            get
-            {
-                // Made on first use when no scene holds one. Awake keeps it across scene loads.
-                if (instance == null)
-                {
-                    instance = FindObjectOfType<AssetBundleLoader>();
-                    if (instance == null)
-                    {
-                        instance = new GameObject("AssetBundleLoader").AddComponent<AssetBundleLoader>();
-                    }
-                }
-                return instance;
-            }
-        }
-
         // Bundle path of the open lesson, set by LessonSetup.
         public string LessonBundlePath = "";
         // The scene last opened on its own (single).
@@ -42,14 +23,7 @@ namespace lib
 
         void Awake()
         {
-            if (instance == null)
-                instance = this;
-            else if (instance != this)
-            {
-                Destroy(this);
-                return;
-            }
-            DontDestroyOnLoad(gameObject);
+            claimInstance();
         }
 
         /// <summary>

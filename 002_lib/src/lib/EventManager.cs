@@ -8,27 +8,8 @@ namespace lib
     /// Singleton that hands each dispatched event to the listeners of its type. It also plays the
     /// clip of every SoundClipEvent through its own AudioSource.
     /// </summary>
-    public class EventManager : MonoBehaviour
+    public class EventManager : Singleton<EventManager>
     {
-        private static EventManager instance;
-
-        public static EventManager Instance
-        {
-            get
-            {
-                // Made on first use when no scene holds one. Awake keeps it across scene loads.
-                if (instance == null)
-                {
-                    instance = FindObjectOfType<EventManager>();
-                    if (instance == null)
-                    {
-                        instance = new GameObject("EventManager").AddComponent<EventManager>();
-                    }
-                }
-                return instance;
-            }
-        }
-
         // One delegate per event type, and the wrapper made for each listener so it can be removed.
         private Dictionary<Type, Action<CustomEvent>> delegates = new Dictionary<Type, Action<CustomEvent>>();
         private Dictionary<Delegate, Action<CustomEvent>> lookup = new Dictionary<Delegate, Action<CustomEvent>>();
@@ -37,14 +18,8 @@ namespace lib
 
         void Awake()
         {
-            if (instance == null)
-                instance = this;
-            else if (instance != this)
-            {
-                Destroy(this);
+            if (!claimInstance())
                 return;
-            }
-            DontDestroyOnLoad(gameObject);
 
             audioSource = gameObject.AddComponent<AudioSource>();
             AddListener<SoundClipEvent>(playClip);

@@ -11,37 +11,12 @@ namespace lib
     /// actionPopup yes and cancel, actionPopup2 yes and no, settingsPopup the sound settings and
     /// cancel, acknowPopup and manualPopup cancel; infoPopup, bootPopup and notifyPopup only text.
     /// </summary>
-    public class PopupManager : MonoBehaviour
+    public class PopupManager : Singleton<PopupManager>
     {
-        private static PopupManager instance;
-
-        public static PopupManager Instance
-        {
-            get
-            {
-                // Made on first use when no scene holds one. Awake keeps it across scene loads.
-                if (instance == null)
-                {
-                    instance = FindObjectOfType<PopupManager>();
-                    if (instance == null)
-                    {
-                        instance = new GameObject("PopupManager").AddComponent<PopupManager>();
-                    }
-                }
-                return instance;
-            }
-        }
-
         void Awake()
         {
-            if (instance == null)
-                instance = this;
-            else if (instance != this)
-            {
-                Destroy(this);
+            if (!claimInstance())
                 return;
-            }
-            DontDestroyOnLoad(gameObject);
 
             if (GetComponent<Canvas>() == null)
                 gameObject.AddComponent<Canvas>();
