@@ -15,11 +15,8 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
+        internal static float time, unscaledTime, unscaledDeltaTime;
         public static float timeSinceLevelLoad => time - EngineHost.levelLoadTime;
-        public static int frameCount { get; internal set; }
     }
 
     public class YieldInstruction
@@ -36,50 +33,8 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-
-        public WaitForSecondsRealtime(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting => predicate();
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -89,7 +44,7 @@ namespace UnityEngine
         internal readonly IEnumerator routine;
         internal readonly string methodName;
         internal object waitingOn;
-        internal float resumeAt, resumeAtUnscaled;
+        internal float resumeAt;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -107,7 +62,7 @@ namespace UnityEngine
         {
             public MonoBehaviour target;
             public string method;
-            public float at, repeat;
+            public float at;
         }
 
         static readonly List<Behaviour> pendingStart = new List<Behaviour>();
@@ -149,10 +104,8 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             pendingDestroy.Clear();
-            PlayerPrefs.DeleteAll();
             Time.timeScale = 1f;
-            Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0f;
-            Time.frameCount = 0;
+            Time.time = Time.unscaledTime = Time.deltaTime = 0f;
             levelLoadTime = 0f;
             QuitRequested = false;
             BuildScenes.Clear();
@@ -164,11 +117,10 @@ namespace UnityEngine
         /// <summary>Runs one frame of the player loop.</summary>
         public static void Step(float dt = 1f / 60f)
         {
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.unscaledTime += dt;
-            Time.frameCount++;
+            Time.unscaledDeltaTime = dt;
 
             SceneManager.ProcessLoads();
 
@@ -353,11 +305,6 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.Where(c => c.owner == owner && c.routine == routine).ToList()) StopCoroutine(owner, co);
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == owner && c.methodName == methodName).ToList()) StopCoroutine(owner, co);
-        }
-
         internal static void StopCoroutinesOf(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines.Where(c => ReferenceEquals(c.owner, owner)).ToList()) StopCoroutine(owner, co);
@@ -386,12 +333,8 @@ namespace UnityEngine
                     return !endOfFrame;
                 case WaitForSeconds _:
                     return endOfFrame || Time.time < co.resumeAt - 1e-5f;
-                case WaitForSecondsRealtime _:
-                    return endOfFrame || Time.unscaledTime < co.resumeAtUnscaled - 1e-5f;
                 case Coroutine other:
                     return endOfFrame || !other.done;
-                case CustomYieldInstruction custom:
-                    return endOfFrame || custom.keepWaiting;
                 case AsyncOperation op:
                     return endOfFrame || !op.isDone;
                 default:
@@ -422,33 +365,30 @@ namespace UnityEngine
                     continue;
                 }
                 object current = top.Current;
-                if (current is IEnumerator nested && !(current is CustomYieldInstruction))
+                if (current is IEnumerator nested)
                 {
                     co.stack.Push(nested);
                     continue;
                 }
                 co.waitingOn = current;
                 if (current is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
-                if (current is WaitForSecondsRealtime r) co.resumeAtUnscaled = Time.unscaledTime + r.seconds;
                 return;
             }
             co.done = true;
             coroutines.Remove(co);
         }
 
-        // Invoke and InvokeRepeating.
+        // Invoke.
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
-            invokes.Add(new PendingInvoke { target = target, method = method, at = Time.time + time, repeat = repeat });
+            invokes.Add(new PendingInvoke { target = target, method = method, at = Time.time + time });
         }
 
-        internal static void CancelInvokes(MonoBehaviour target, string method)
+        internal static void CancelInvokes(MonoBehaviour target)
         {
-            invokes.RemoveAll(i => ReferenceEquals(i.target, target) && (method == null || i.method == method));
+            invokes.RemoveAll(i => ReferenceEquals(i.target, target));
         }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method) => invokes.Any(i => i.target == target && i.method == method);
 
         static void RunInvokes()
         {
@@ -460,8 +400,7 @@ namespace UnityEngine
                     invokes.Remove(inv);
                     continue;
                 }
-                if (inv.repeat > 0f) inv.at += inv.repeat;
-                else invokes.Remove(inv);
+                invokes.Remove(inv);
                 Guarded(() => SendMessageTo(inv.target, inv.method));
             }
         }

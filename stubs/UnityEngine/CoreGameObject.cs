@@ -148,13 +148,6 @@ namespace UnityEngine
             return default;
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            var found = new List<T>();
-            for (Transform t = transform; t != null; t = t.parent) found.AddRange(t.gameObject.GetComponents<T>());
-            return found.ToArray();
-        }
-
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
@@ -171,14 +164,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject go in transform.GetComponentsInChildren<Transform>().Select(t => t.gameObject))
-            {
-                go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
             }
         }
 
@@ -204,11 +189,7 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject[] FindGameObjectsWithTag(string tag) => live.Where(go => go && go.activeInHierarchy && go.tag == tag).ToArray();
+        public static GameObject FindGameObjectWithTag(string tag) => live.FirstOrDefault(go => go && go.activeInHierarchy && go.tag == tag);
 
         // The whole tree is disabled first, then each object gets OnDestroy, as in Unity.
         internal override void DestroyNow()
@@ -256,14 +237,12 @@ namespace UnityEngine
         public bool CompareTag(string t) => owner.CompareTag(t);
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>() => owner.GetComponentsInParent<T>();
 
         public void SendMessage(string methodName) => owner.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
@@ -339,7 +318,7 @@ namespace UnityEngine
             if (this is MonoBehaviour mb)
             {
                 EngineHost.StopCoroutinesOf(mb);
-                EngineHost.CancelInvokes(mb, null);
+                EngineHost.CancelInvokes(mb);
             }
             if (awoken) EngineHost.SendMessageTo(this, "OnDestroy");
         }
@@ -361,19 +340,9 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) => EngineHost.StopCoroutine(this, routine);
 
-        public void StopCoroutine(string methodName) => EngineHost.StopCoroutine(this, methodName);
-
         public void StopAllCoroutines() => EngineHost.StopCoroutinesOf(this);
 
-        public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time, -1f);
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineHost.AddInvoke(this, methodName, time, repeatRate);
-
-        public void CancelInvoke() => EngineHost.CancelInvokes(this, null);
-
-        public void CancelInvoke(string methodName) => EngineHost.CancelInvokes(this, methodName);
-
-        public bool IsInvoking(string methodName) => EngineHost.IsInvoking(this, methodName);
+        public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time);
 
         public static void print(object message) => Debug.Log(message);
     }

@@ -28,16 +28,6 @@ namespace UnityEngine
             return node.ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
         }
 
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json)) return null;
-            object target = New(type);
-            Fill(target, JsonNode.Parse(json) as JsonObject);
-            return target;
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             if (string.IsNullOrEmpty(json)) return;

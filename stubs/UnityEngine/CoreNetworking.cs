@@ -12,7 +12,6 @@ namespace UnityEngine.Networking
         internal byte[] bytes;
 
         public byte[] data => bytes;
-        public string text => bytes == null ? null : System.Text.Encoding.UTF8.GetString(bytes);
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
@@ -20,18 +19,16 @@ namespace UnityEngine.Networking
         public UnityWebRequest webRequest { get; internal set; }
     }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         static readonly HttpClient client = new HttpClient();
 
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError }
+        enum Result { InProgress, Success, ConnectionError, ProtocolError }
 
-        public string url { get; }
-        public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
-        public Result result { get; private set; } = Result.InProgress;
+        readonly string url;
+        public DownloadHandler downloadHandler { get; } = new DownloadHandler();
+        Result result = Result.InProgress;
         public string error { get; private set; }
-        public long responseCode { get; private set; }
-        public bool isDone => operation != null && operation.isDone;
         public bool isNetworkError => result == Result.ConnectionError;
         public bool isHttpError => result == Result.ProtocolError;
         public float downloadProgress { get; private set; }
@@ -58,7 +55,6 @@ namespace UnityEngine.Networking
             {
                 using (HttpResponseMessage response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead))
                 {
-                    responseCode = (long)response.StatusCode;
                     long? total = response.Content.Headers.ContentLength;
                     var buffer = new MemoryStream();
                     using (Stream stream = await response.Content.ReadAsStreamAsync())
@@ -79,7 +75,7 @@ namespace UnityEngine.Networking
                     else
                     {
                         result = Result.ProtocolError;
-                        error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
+                        error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
                     }
                 }
             }
@@ -93,6 +89,5 @@ namespace UnityEngine.Networking
             operation.isDone = true;
         }
 
-        public void Dispose() { }
     }
 }

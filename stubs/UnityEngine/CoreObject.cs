@@ -21,7 +21,7 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public int GetInstanceID() => instanceId;
+        internal int GetInstanceID() => instanceId;
 
         public override string ToString() => name + " (" + GetType().Name + ")";
 

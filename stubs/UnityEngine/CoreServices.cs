@@ -1,6 +1,5 @@
-// Plain stand-in for Unity's Debug, Application, PlayerPrefs and the Inspector attributes.
+// Plain stand-in for Unity's Debug, Application and the Inspector attributes.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -39,22 +38,6 @@ namespace UnityEngine
         public static bool isMobilePlatform { get; set; }
 
         public static void Quit() => EngineHost.QuitRequested = true;
-    }
-
-    public static class PlayerPrefs
-    {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-
-        public static void SetInt(string key, int value) => values[key] = value;
-        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static void SetFloat(string key, float value) => values[key] = value;
-        public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static void SetString(string key, string value) => values[key] = value;
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
-        public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -79,10 +79,6 @@ namespace UnityEngine
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
 
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
         // Finds a child by name or by a path such as "Panel/Button", inactive children included.
         public Transform Find(string path)
         {
@@ -105,16 +101,7 @@ namespace UnityEngine
             return current;
         }
 
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.parentValue)
-            {
-                if (t == other) return true;
-            }
-            return false;
-        }
-
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get
             {
@@ -160,11 +147,9 @@ namespace UnityEngine
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-
         public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
 
-        public void Rotate(Vector3 eulers, Space relativeTo)
+        void Rotate(Vector3 eulers, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) localRotation = localRotation * q;
@@ -174,17 +159,6 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
 
         public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
-
-        public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        }
-
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 
