@@ -1,5 +1,5 @@
 // Plain stand-in for Unity's UnityEngine.EventSystems: the pointer handler interfaces, the event
-// data, ExecuteEvents, UIBehaviour and an EventSystem that knows the selected object.
+// data, UIBehaviour and an EventSystem that knows the selected object.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -96,39 +96,6 @@ namespace UnityEngine.EventSystems
         {
             systems.Remove(this);
             base.OnDisable();
-        }
-    }
-
-    // Sends an event to the handlers on one object: components that are disabled or on an
-    // inactive object are skipped.
-    public static class ExecuteEvents
-    {
-        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
-
-        public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } =
-            (handler, eventData) => handler.OnPointerClick((PointerEventData)eventData);
-
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } =
-            (handler, eventData) => handler.OnPointerEnter((PointerEventData)eventData);
-
-        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } =
-            (handler, eventData) => handler.OnPointerExit((PointerEventData)eventData);
-
-        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
-        {
-            if (target == null) return false;
-            var handlers = new List<T>();
-            foreach (Component c in target.GetComponents<Component>())
-            {
-                if (!(c is T handler)) continue;
-                if (c is Behaviour b && !b.isActiveAndEnabled) continue;
-                handlers.Add(handler);
-            }
-            foreach (T handler in handlers)
-            {
-                functor(handler, eventData);
-            }
-            return handlers.Count > 0;
         }
     }
 }
