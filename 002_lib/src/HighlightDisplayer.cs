@@ -29,7 +29,8 @@ public class HighlightDisplayer : MonoBehaviour
 
     /// <summary>
     /// Counts play time on from timeElapsed, so a resume after pause picks up the frame it left.
-    /// At the clip's end the text goes back to its first frame and the play button returns.
+    /// At the clip's end the player is put back as its stop button does: first frame, play button,
+    /// and the next play starting from the beginning.
     /// </summary>
     public IEnumerator HighlightCurrentAudioPlaying(float timeElapsed)
     {
@@ -45,9 +46,7 @@ public class HighlightDisplayer : MonoBehaviour
             yield return null;
             timeElapsed += Time.deltaTime;
         }
-        RemoveColorTags();
-        ResetToFirstFrame();
-        FindObjectOfType<HandleAudioScript>().ActivatePlay();
+        FindObjectOfType<HandleAudioScript>().SendMessage("OnStopClick");
     }
 
     /// <summary>

@@ -24,7 +24,7 @@ namespace UnityEngine
         static readonly List<AudioSource> sources = new List<AudioSource>();
 
         float volumeValue = 1f;
-        bool playing;
+        bool playing, paused;
 
         public AudioClip clip;
         public bool mute;
@@ -53,26 +53,30 @@ namespace UnityEngine
 
         public bool isPlaying => playing;
 
+        // Play on a paused source goes on from where it was paused, as in Unity.
         public void Play()
         {
-            time = 0f;
+            if (!paused) time = 0f;
+            paused = false;
             playing = clip != null;
         }
 
         public void Stop()
         {
-            playing = false;
+            playing = paused = false;
             time = 0f;
         }
 
         public void Pause()
         {
+            paused |= playing;
             playing = false;
         }
 
         public void UnPause()
         {
             if (clip != null) playing = true;
+            paused = false;
         }
 
         // Sound runs on real time, whatever Time.timeScale is. A clip of length 0 plays until
