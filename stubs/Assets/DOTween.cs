@@ -225,12 +225,12 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tween DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tween DOMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = Vector3.zero;
             return DOTween.Add(target, duration,
                 () => { from = target.position; },
-                p => { target.position = Snap(from + (endValue - from) * p, snapping); });
+                p => { target.position = from + (endValue - from) * p; });
         }
 
         public static Tween DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
@@ -270,20 +270,20 @@ namespace DG.Tweening
             });
         }
 
-        public static Tween DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tween DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
             Vector2 from = Vector2.zero;
             return DOTween.Add(target, duration,
                 () => { from = target.anchoredPosition; },
-                p => { target.anchoredPosition = Snap(from + (endValue - from) * p, snapping); });
+                p => { target.anchoredPosition = from + (endValue - from) * p; });
         }
 
-        public static Tween DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
+        public static Tween DOAnchorPosX(this RectTransform target, float endValue, float duration)
         {
             float from = 0f;
             return DOTween.Add(target, duration,
                 () => { from = target.anchoredPosition.x; },
-                p => { target.anchoredPosition = new Vector2(Snap(from + (endValue - from) * p, snapping), target.anchoredPosition.y); });
+                p => { target.anchoredPosition = new Vector2(from + (endValue - from) * p, target.anchoredPosition.y); });
         }
 
         public static Tween DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)

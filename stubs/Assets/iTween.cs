@@ -40,7 +40,7 @@ public class iTween : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves to "x", "y" and/or "z"; the axes not given stay. "islocal" moves the local position.
+    /// Moves to "x" and/or "y"; the axes not given stay. "islocal" moves the local position.
     /// </summary>
     public static void MoveTo(GameObject target, Hashtable args)
     {
@@ -170,7 +170,6 @@ public class iTween : MonoBehaviour
         {
             if (args.ContainsKey("x")) to.x = System.Convert.ToSingle(args["x"]);
             if (args.ContainsKey("y")) to.y = System.Convert.ToSingle(args["y"]);
-            if (args.ContainsKey("z")) to.z = System.Convert.ToSingle(args["z"]);
         }
         else if (kind == Kind.Scale)
         {

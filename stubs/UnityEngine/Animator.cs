@@ -23,7 +23,6 @@ namespace UnityEngine
         List<Parameter> values = new List<Parameter>();
         List<StateLength> lengths = new List<StateLength>();
         string currentState;
-        float currentNormalizedTime;
 
         public bool applyRootMotion;
 
@@ -45,7 +44,6 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime)
         {
             currentState = stateName;
-            currentNormalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
         }
 
         // Ends playback of a recording; there is none here.
@@ -56,7 +54,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             StateLength found = currentState == null ? null : lengths.Find(l => l.state == currentState);
-            return new AnimatorStateInfo(currentState, found != null ? found.seconds : 0f, currentNormalizedTime);
+            return new AnimatorStateInfo(currentState, found != null ? found.seconds : 0f);
         }
 
         Parameter Find(string name, bool create)
@@ -85,15 +83,13 @@ namespace UnityEngine
     {
         readonly string state;
 
-        internal AnimatorStateInfo(string state, float length, float normalizedTime)
+        internal AnimatorStateInfo(string state, float length)
         {
             this.state = state;
             this.length = length;
-            this.normalizedTime = normalizedTime;
         }
 
         public float length { get; }
-        public float normalizedTime { get; }
 
         public bool IsName(string name) => state != null && state == name;
     }

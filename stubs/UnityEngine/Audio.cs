@@ -6,16 +6,15 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int channels { get; private set; } = 1;
-        public int frequency { get; private set; } = 44100;
+        int samples;
+        int frequency = 44100;
 
         // Seconds; a clip made without samples has length 0.
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
         }
     }
 
@@ -27,8 +26,6 @@ namespace UnityEngine
         bool playing, paused;
 
         public AudioClip clip;
-        public bool mute;
-        public bool loop;
 
         // Seconds played of the current clip.
         public float time;
@@ -90,8 +87,7 @@ namespace UnityEngine
                 s.time += Time.unscaledDeltaTime;
                 float length = s.clip.length;
                 if (length <= 0f || s.time < length) continue;
-                if (s.loop) s.time %= length;
-                else s.Stop();
+                s.Stop();
             }
         }
     }

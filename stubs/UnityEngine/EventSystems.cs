@@ -4,35 +4,24 @@ using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public interface IPointerEnterHandler : IEventSystemHandler
+    public interface IPointerEnterHandler
     {
         void OnPointerEnter(PointerEventData eventData);
     }
 
-    public interface IPointerExitHandler : IEventSystemHandler
+    public interface IPointerExitHandler
     {
         void OnPointerExit(PointerEventData eventData);
     }
 
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem)
-        {
-        }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        public PointerEventData(EventSystem eventSystem)
         {
         }
     }
@@ -45,10 +34,6 @@ namespace UnityEngine.EventSystems
         }
 
         protected virtual void Start()
-        {
-        }
-
-        protected virtual void OnDisable()
         {
         }
 
@@ -92,10 +77,9 @@ namespace UnityEngine.EventSystems
             systems.Add(this);
         }
 
-        protected override void OnDisable()
+        void OnDisable()
         {
             systems.Remove(this);
-            base.OnDisable();
         }
     }
 }

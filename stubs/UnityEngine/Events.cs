@@ -7,7 +7,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     // Base of every UnityEvent. Listeners added at runtime are not copied by Instantiate.
     [Serializable]
@@ -15,13 +14,13 @@ namespace UnityEngine.Events
     {
         List<Delegate> calls = new List<Delegate>();
 
-        protected void AddCall(Delegate call)
+        internal void AddCall(Delegate call)
         {
             calls.Add(call);
         }
 
         // A copy, so listeners added or removed during a call wait for the next Invoke.
-        protected Delegate[] Calls()
+        internal Delegate[] Calls()
         {
             return calls.ToArray();
         }
@@ -64,17 +63,5 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0, T1, T2> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1, T2> call)
-        {
-            AddCall(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-        {
-            foreach (Delegate call in Calls())
-            {
-                ((UnityAction<T0, T1, T2>)call)(arg0, arg1, arg2);
-            }
-        }
     }
 }

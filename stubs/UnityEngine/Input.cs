@@ -8,18 +8,17 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,
         LeftArrow = 276,
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary }
 
     public struct Touch
     {
-        public Vector2 position { get; set; }
+        public Vector2 position { get; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -48,7 +47,6 @@ namespace UnityEngine
                 buttonsDown.Clear();
                 axes.Clear();
                 touches = new Touch[0];
-                mousePosition = Vector3.zero;
             };
         }
 
@@ -72,7 +70,7 @@ namespace UnityEngine
 
         // Script side.
 
-        public static Vector3 mousePosition { get; set; }
+        public static Vector3 mousePosition { get; }
 
         public static bool GetMouseButtonDown(int button) => buttonsDown.Contains(button);
 

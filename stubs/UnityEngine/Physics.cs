@@ -3,7 +3,7 @@
 // made and delivered by the host, and a raycast hits only box colliders.
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Acceleration = 5 }
 
     public class Rigidbody : Component
     {
@@ -18,7 +18,7 @@ namespace UnityEngine
         public void AddRelativeTorque(Vector3 torque, ForceMode mode)
         {
             Vector3 change = transform.rotation * torque;
-            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) change *= FixedStep;
+            if (mode == ForceMode.Acceleration) change *= FixedStep;
             angularVelocity += change;
             if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
         }
@@ -58,8 +58,8 @@ namespace UnityEngine
             this.direction = direction.normalized;
         }
 
-        public Vector3 origin { get; }
-        public Vector3 direction { get; }
+        internal Vector3 origin { get; }
+        internal Vector3 direction { get; }
     }
 
     public struct RaycastHit
@@ -70,8 +70,8 @@ namespace UnityEngine
     // A box in its object's own space (position, rotation and scale apply), for raycasts only.
     public class BoxCollider : Component
     {
-        public Vector3 center = Vector3.zero;
-        public Vector3 size = Vector3.one;
+        internal Vector3 center = Vector3.zero;
+        internal Vector3 size = Vector3.one;
     }
 
     public static class Physics

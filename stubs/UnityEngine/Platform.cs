@@ -2,7 +2,6 @@
 // UnityEngine.Android (Permission), UnityEngine.AI (NavMeshAgent), UnityEngine.Video and
 // UnityEngine.Rendering.PostProcessing. They keep state only: no headset, no permission dialog,
 // no navigation mesh.
-using System.Collections.Generic;
 
 namespace UnityEngine.XR
 {
@@ -39,23 +38,13 @@ namespace UnityEngine.Android
 {
     public static class Permission
     {
-        // Host side: the answer HasUserAuthorizedPermission gives, and the permissions asked for.
-        public static bool authorized;
-        public static readonly List<string> requested = new List<string>();
+        // Nothing is ever granted here.
+        public static bool HasUserAuthorizedPermission(string permission) => false;
 
-        static Permission()
+        // No dialog is shown.
+        public static void RequestUserPermission(string permission)
         {
-            EngineHost.Resetting += () =>
-            {
-                authorized = false;
-                requested.Clear();
-            };
         }
-
-        public static bool HasUserAuthorizedPermission(string permission) => authorized;
-
-        // No dialog is shown; the request is only recorded.
-        public static void RequestUserPermission(string permission) => requested.Add(permission);
     }
 }
 
@@ -71,15 +60,16 @@ namespace UnityEngine.AI
 namespace UnityEngine.Video
 {
     // The namespace is imported but none of its types is used; the video player in use is UMP's.
-    public sealed class VideoClip : Object
+    // A namespace needs a type to exist.
+    internal static class Marker
     {
     }
 }
 
 namespace UnityEngine.Rendering.PostProcessing
 {
-    // The namespace is imported but none of its types is used.
-    public sealed class PostProcessProfile : ScriptableObject
+    // The namespace is imported but none of its types is used. A namespace needs a type to exist.
+    internal static class Marker
     {
     }
 }

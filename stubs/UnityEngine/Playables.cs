@@ -8,31 +8,23 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public struct PropertyName : IEquatable<PropertyName>
+    public struct PropertyName
     {
         readonly string id;
 
-        public PropertyName(string name)
+        PropertyName(string name)
         {
             id = name;
         }
 
         public static implicit operator PropertyName(string name) => new PropertyName(name);
 
-        public static bool operator ==(PropertyName a, PropertyName b) => a.Equals(b);
-        public static bool operator !=(PropertyName a, PropertyName b) => !a.Equals(b);
-
-        public bool Equals(PropertyName other) => (id ?? "") == (other.id ?? "");
-        public override bool Equals(object other) => other is PropertyName p && Equals(p);
-        public override int GetHashCode() => (id ?? "").GetHashCode();
-        public override string ToString() => id ?? "";
+        internal bool Equals(PropertyName other) => (id ?? "") == (other.id ?? "");
     }
 
     public interface IExposedPropertyTable
     {
-        void SetReferenceValue(PropertyName id, Object value);
         Object GetReferenceValue(PropertyName id, out bool idValid);
-        void ClearReferenceValue(PropertyName id);
     }
 
     // A reference to a scene object, looked up by name in a resolver (a director); defaultValue
@@ -66,7 +58,6 @@ namespace UnityEngine.Playables
     internal sealed class PlayableNode
     {
         internal IPlayableBehaviour behaviour;
-        internal PlayableGraph graph;
         internal readonly List<PlayableNode> inputs = new List<PlayableNode>();
         internal readonly List<float> weights = new List<float>();
         internal double time;
@@ -96,13 +87,9 @@ namespace UnityEngine.Playables
         {
             this.node = node;
         }
-
-        public static PlayableHandle Null => default(PlayableHandle);
-
-        public bool IsValid() => node != null && !node.destroyed;
     }
 
-    public struct Playable : IPlayable, IEquatable<Playable>
+    public struct Playable : IPlayable
     {
         readonly PlayableHandle handle;
 
@@ -114,13 +101,9 @@ namespace UnityEngine.Playables
         public static Playable Null => default(Playable);
 
         // A playable with no behaviour, only inputs.
-        public static Playable Create(PlayableGraph graph, int inputCount = 0) => new Playable(graph.AddNode(null, inputCount));
+        public static Playable Create(PlayableGraph graph, int inputCount) => new Playable(graph.AddNode(null, inputCount));
 
         public PlayableHandle GetHandle() => handle;
-
-        public bool Equals(Playable other) => handle.node == other.handle.node;
-        public override bool Equals(object other) => other is Playable p && Equals(p);
-        public override int GetHashCode() => handle.node != null ? handle.node.GetHashCode() : 0;
     }
 
     public struct ScriptPlayable<T> : IPlayable where T : class, IPlayableBehaviour, new()
@@ -132,9 +115,7 @@ namespace UnityEngine.Playables
             this.handle = handle;
         }
 
-        public static ScriptPlayable<T> Null => default(ScriptPlayable<T>);
-
-        public static ScriptPlayable<T> Create(PlayableGraph graph, int inputCount = 0) => Create(graph, null, inputCount);
+        public static ScriptPlayable<T> Create(PlayableGraph graph, int inputCount) => Create(graph, null, inputCount);
 
         // The playable gets its own copy of the template (a new T without one), then
         // OnPlayableCreate is called on it.
@@ -170,13 +151,7 @@ namespace UnityEngine.Playables
             return node;
         }
 
-        public static bool IsValid<U>(this U playable) where U : struct, IPlayable => playable.GetHandle().IsValid();
-
-        public static PlayableGraph GetGraph<U>(this U playable) where U : struct, IPlayable => Node(playable).graph;
-
         public static int GetInputCount<U>(this U playable) where U : struct, IPlayable => Node(playable).inputs.Count;
-
-        public static void SetInputCount<U>(this U playable, int value) where U : struct, IPlayable => Node(playable).SetInputCount(value);
 
         // Playable.Null for an empty port.
         public static Playable GetInput<U>(this U playable, int inputPort) where U : struct, IPlayable
@@ -191,7 +166,7 @@ namespace UnityEngine.Playables
             Node(playable).weights[inputIndex] = weight;
         }
 
-        public static void ConnectInput<U, V>(this U playable, int inputIndex, V sourcePlayable, int sourceOutputIndex, float weight = 0f)
+        public static void ConnectInput<U, V>(this U playable, int inputIndex, V sourcePlayable, int sourceOutputIndex, float weight)
             where U : struct, IPlayable where V : struct, IPlayable
         {
             PlayableNode node = Node(playable);
@@ -228,22 +203,13 @@ namespace UnityEngine.Playables
 
         public static PlayableGraph Create() => new PlayableGraph(new GraphData());
 
-        public static PlayableGraph Create(string name) => Create();
-
-        public bool IsValid() => data != null && !data.destroyed;
+        bool IsValid() => data != null && !data.destroyed;
 
         public IExposedPropertyTable GetResolver() => data?.resolver;
 
         public void SetResolver(IExposedPropertyTable resolver)
         {
             if (data != null) data.resolver = resolver;
-        }
-
-        public bool Connect<U, V>(U source, int sourceOutputPort, V destination, int destinationInputPort)
-            where U : struct, IPlayable where V : struct, IPlayable
-        {
-            destination.ConnectInput(destinationInputPort, source, sourceOutputPort);
-            return true;
         }
 
         // Every playable still alive gets OnPlayableDestroy, then the graph is gone.
@@ -263,7 +229,7 @@ namespace UnityEngine.Playables
         // destroyed with it.
         internal PlayableHandle AddNode(IPlayableBehaviour behaviour, int inputCount)
         {
-            var node = new PlayableNode { behaviour = behaviour, graph = this };
+            var node = new PlayableNode { behaviour = behaviour };
             node.SetInputCount(inputCount);
             data?.nodes.Add(node);
             return new PlayableHandle(node);
@@ -272,32 +238,20 @@ namespace UnityEngine.Playables
 
     public struct FrameData
     {
-        public float deltaTime { get; set; }
-        public float weight { get; set; }
     }
 
     public interface IPlayableBehaviour
     {
-        void OnGraphStart(Playable playable);
-        void OnGraphStop(Playable playable);
         void OnPlayableCreate(Playable playable);
         void OnPlayableDestroy(Playable playable);
-        void OnBehaviourPlay(Playable playable, FrameData info);
-        void OnBehaviourPause(Playable playable, FrameData info);
-        void PrepareFrame(Playable playable, FrameData info);
         void ProcessFrame(Playable playable, FrameData info, object playerData);
     }
 
     [Serializable]
     public abstract class PlayableBehaviour : IPlayableBehaviour, ICloneable
     {
-        public virtual void OnGraphStart(Playable playable) { }
-        public virtual void OnGraphStop(Playable playable) { }
         public virtual void OnPlayableCreate(Playable playable) { }
         public virtual void OnPlayableDestroy(Playable playable) { }
-        public virtual void OnBehaviourPlay(Playable playable, FrameData info) { }
-        public virtual void OnBehaviourPause(Playable playable, FrameData info) { }
-        public virtual void PrepareFrame(Playable playable, FrameData info) { }
         public virtual void ProcessFrame(Playable playable, FrameData info, object playerData) { }
 
         // A field by field copy, used for a ScriptPlayable's template.
@@ -364,11 +318,11 @@ namespace UnityEngine.Playables
 
         public Object GetReferenceValue(PropertyName id, out bool idValid)
         {
-            Pair<PropertyName> found = references.Find(p => p.key == id);
+            Pair<PropertyName> found = references.Find(p => p.key.Equals(id));
             idValid = found != null;
             return found?.value;
         }
 
-        public void ClearReferenceValue(PropertyName id) => references.RemoveAll(p => p.key == id);
+        void ClearReferenceValue(PropertyName id) => references.RemoveAll(p => p.key.Equals(id));
     }
 }

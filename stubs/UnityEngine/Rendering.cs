@@ -26,28 +26,21 @@ namespace UnityEngine
         // The renderer that made this material its own copy (see Renderer.material).
         internal Renderer owner;
 
-        public Shader shader;
         public Color color = Color.white;
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader != null ? shader.name : "";
         }
 
-        public Material(Material source)
+        internal Material(Material source)
         {
-            shader = source.shader;
             color = source.color;
             name = source.name;
             foreach (var pair in source.floats) floats[pair.Key] = pair.Value;
         }
 
         public void SetFloat(int nameID, float value) => floats[nameID] = value;
-        public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
-
-        public float GetFloat(int nameID) => floats.TryGetValue(nameID, out float value) ? value : 0f;
-        public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
     }
 
     public class Texture : Object
@@ -70,12 +63,6 @@ namespace UnityEngine
             set { SetFirst(value); }
         }
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])slots.Clone(); }
-            set { slots = value != null ? (Material[])value.Clone() : new Material[0]; }
-        }
-
         // As in Unity, reading material gives this renderer its own copy of a shared material the
         // first time, so changing it leaves other renderers alone.
         public Material material
@@ -95,7 +82,7 @@ namespace UnityEngine
                 for (int i = 0; i < slots.Length; i++) slots[i] = OwnCopy(slots[i]);
                 return (Material[])slots.Clone();
             }
-            set { sharedMaterials = value; }
+            set { slots = value != null ? (Material[])value.Clone() : new Material[0]; }
         }
 
         Material OwnCopy(Material m)
@@ -143,14 +130,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
+        public static int width { get; } = 1920;
+        public static int height { get; } = 1080;
     }
 
     public static class GL

@@ -9,13 +9,8 @@ namespace UnityEngine.Timeline
     [Flags]
     public enum ClipCaps
     {
-        None = 0,
-        Looping = 1,
         Extrapolation = 2,
-        ClipIn = 4,
-        SpeedMultiplier = 8,
         Blending = 16,
-        All = Looping | Extrapolation | ClipIn | SpeedMultiplier | Blending,
     }
 
     public interface ITimelineClipAsset
@@ -49,31 +44,22 @@ namespace UnityEngine.Timeline
     {
         public TrackColorAttribute(float r, float g, float b)
         {
-            color = new Color(r, g, b);
         }
-
-        public Color color { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class TrackClipTypeAttribute : Attribute
     {
-        public readonly Type inspectedType;
-
         public TrackClipTypeAttribute(Type clipClass)
         {
-            inspectedType = clipClass;
         }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TrackBindingTypeAttribute : Attribute
     {
-        public readonly Type type;
-
         public TrackBindingTypeAttribute(Type type)
         {
-            this.type = type;
         }
     }
 }

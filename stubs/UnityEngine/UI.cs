@@ -35,12 +35,6 @@ namespace UnityEngine.UI
             set { m_Text = value ?? ""; }
         }
 
-        public int fontSize
-        {
-            get { return m_FontSize; }
-            set { m_FontSize = value; }
-        }
-
         public TextAnchor alignment
         {
             get { return m_Alignment; }
@@ -76,9 +70,7 @@ namespace UnityEngine.UI
             var settings = new TextGenerationSettings();
             settings.fontSize = m_FontSize;
             settings.richText = true;
-            settings.textAnchor = m_Alignment;
             settings.horizontalOverflow = m_HorizontalOverflow;
-            settings.verticalOverflow = m_VerticalOverflow;
             settings.generationExtents = extents;
             return settings;
         }

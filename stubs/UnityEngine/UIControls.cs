@@ -45,7 +45,7 @@ namespace UnityEngine.UI
             EventSystem.current.SetSelectedGameObject(gameObject);
         }
 
-        protected bool IsSelected()
+        internal bool IsSelected()
         {
             return EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject;
         }
@@ -62,7 +62,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -88,7 +87,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged
         {
             get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         public virtual float value
@@ -106,29 +104,12 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        public class ScrollEvent : UnityEvent<float>
-        {
-        }
-
         [SerializeField] float m_Value;
-        [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
-
-        public ScrollEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
 
         public float value
         {
             get { return m_Value; }
-            set
-            {
-                float newValue = Mathf.Clamp01(value);
-                if (m_Value == newValue) return;
-                m_Value = newValue;
-                m_OnValueChanged.Invoke(newValue);
-            }
+            set { m_Value = Mathf.Clamp01(value); }
         }
     }
 
@@ -139,10 +120,6 @@ namespace UnityEngine.UI
         {
             [SerializeField] string m_Text;
 
-            public OptionData()
-            {
-            }
-
             public OptionData(string text)
             {
                 m_Text = text;
@@ -151,7 +128,6 @@ namespace UnityEngine.UI
             public string text
             {
                 get { return m_Text; }
-                set { m_Text = value; }
             }
         }
 
@@ -173,13 +149,11 @@ namespace UnityEngine.UI
         public List<OptionData> options
         {
             get { return m_Options; }
-            set { m_Options = value; RefreshShownValue(); }
         }
 
         public DropdownEvent onValueChanged
         {
             get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         // Choosing the option already shown changes nothing and raises no event.
@@ -201,7 +175,7 @@ namespace UnityEngine.UI
             RefreshShownValue();
         }
 
-        public void RefreshShownValue()
+        void RefreshShownValue()
         {
             if (m_CaptionText == null) return;
             OptionData data = m_Options.Count > 0 ? m_Options[Mathf.Clamp(m_Value, 0, m_Options.Count - 1)] : null;
@@ -261,7 +235,6 @@ namespace UnityEngine.UI
         public OnChangeEvent onValueChanged
         {
             get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         public bool isFocused

@@ -8,14 +8,9 @@ namespace UnityEngine
     public enum TextAnchor
     {
         UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
         MiddleCenter,
-        MiddleRight,
         LowerLeft,
-        LowerCenter,
-        LowerRight
+        LowerCenter
     }
 
     public enum HorizontalWrapMode
@@ -34,9 +29,7 @@ namespace UnityEngine
     {
         public int fontSize;
         public bool richText;
-        public TextAnchor textAnchor;
         public HorizontalWrapMode horizontalOverflow;
-        public VerticalWrapMode verticalOverflow;
         public Vector2 generationExtents;
     }
 
