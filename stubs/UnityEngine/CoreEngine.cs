@@ -127,10 +127,8 @@ namespace UnityEngine
             foreach (Behaviour b in pendingStart.ToList())
             {
                 if (!pendingStart.Remove(b) || !b || b.started) continue;
-                if (!b.isActiveAndEnabled)
-                {
-                    if (!b.onEnableSent) continue;
-                }
+                // Disabled meanwhile: OnEnable schedules Start again.
+                if (!b.isActiveAndEnabled) continue;
                 b.started = true;
                 Guarded(() => SendMessageTo(b, "Start"));
             }
