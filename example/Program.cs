@@ -1,7 +1,8 @@
 // The start: the engine is not here, so this does the engine's part for the app's first scene.
 // It builds the boot scene as the engine would load it (the persistent managers and the
 // BootDownloader with its pack), points the settings at a folder and at the content server, then
-// runs frames until BookMenu is loaded, printing the popups, the progress and the scenes loaded.
+// runs frames at the engine's pace until BookMenu is loaded (a minute at most), printing the popups,
+// the progress and the scenes loaded.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,10 +40,13 @@ public static class Program
         Console.WriteLine("Content server: " + server + ", content folder: " + folder);
         foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects()) root.SetActive(true);
 
+        // Frames run at the engine's pace, about 1/60 s of real time each, for at most a minute.
         var shown = new Dictionary<PopupWindow, string>();
-        for (int frame = 0; frame < 6000 && !bookMenu && !EngineHost.QuitRequested; frame++)
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (clock.Elapsed < TimeSpan.FromMinutes(1) && !bookMenu && !EngineHost.QuitRequested)
         {
             EngineHost.Step();
+            System.Threading.Thread.Sleep(1000 / 60);
             foreach (PopupWindow popup in UnityEngine.Object.FindObjectsOfType<PopupWindow>())
             {
                 string text = popup.title.text + " " + popup.info.text;
