@@ -36,11 +36,20 @@ public class ActivitiesTests : EngineTest
 
     static string Label(Transform t) => t.GetChild(0).GetComponent<Text>().text;
 
+    // The template's check and restart buttons.
+    internal static void TemplateButtons(GameObject act)
+    {
+        Child(act, "Check", typeof(ActivityButton));
+        Child(act, "Restart", typeof(ActivityButton)).GetComponent<ActivityButton>().restart = true;
+    }
+
+    static void Press(string button) => EngineHost.Click(GameObject.Find(button));
+
     // ---------------------------------------------------------------- multiple choice
 
     // A panel as the template holds it: the question first, then answer buttons (an Image with
     // a Text), inactive until the activity starts.
-    static GameObject McPanelObject(GameObject parent, string name, int trueAnswer)
+    internal static GameObject McPanelObject(GameObject parent, string name, int trueAnswer)
     {
         GameObject panel = Child(parent, name, typeof(McPanel));
         panel.SetActive(false);
@@ -61,6 +70,7 @@ public class ActivitiesTests : EngineTest
         act.AddComponent<SceneData>();
         MChoice mc = act.AddComponent<MChoice>();
         next = Child(act, "Next", typeof(SwitchPanel));
+        TemplateButtons(act);
         mc.ActivityObjects.Add(McPanelObject(act, "Q0", 1));
         mc.ActivityObjects.Add(McPanelObject(act, "Q1", 2));
         act.SetActive(true);
@@ -68,7 +78,7 @@ public class ActivitiesTests : EngineTest
         return mc;
     }
 
-    static Answer McAnswer(MChoice mc, int panel, int answer) => mc.ActivityObjects[panel].transform.GetChild(answer + 1).GetComponent<Answer>();
+    internal static Answer McAnswer(MChoice mc, int panel, int answer) => mc.ActivityObjects[panel].transform.GetChild(answer + 1).GetComponent<Answer>();
 
     [Fact]
     public void MChoice_PickCheckSaveRestoreRestart()
@@ -85,7 +95,7 @@ public class ActivitiesTests : EngineTest
         EngineHost.Click(next);
         Assert.True(mc.ActivityObjects[1].activeSelf);
         EngineHost.Click(McAnswer(mc, 1, 0).gameObject);
-        EventManager.Instance.Dispatch(new CheckEvent());
+        Press("Check");
 
         Assert.Equal(1, mc.activityData.score);
         Assert.True(mc.activityData.isChecked);
@@ -111,7 +121,7 @@ public class ActivitiesTests : EngineTest
         Assert.False(McAnswer(mc, 0, 1).enabled);
         Assert.False(mc.ActivityObjects[1].GetComponent<McPanel>().isCorrect);
 
-        EventManager.Instance.Dispatch(new RestartEvent());
+        Press("Restart");
         Assert.False(mc.activityData.isChecked);
         Assert.False(mc.ActivityObjects[0].GetComponent<McPanel>().isCorrect);
         Assert.True(McAnswer(mc, 0, 1).enabled);
@@ -126,10 +136,10 @@ public class ActivitiesTests : EngineTest
         Lesson("mc01", 2);
         MChoice mc = McScene(out GameObject next);
         EngineHost.Click(McAnswer(mc, 0, 1).gameObject);
-        EventManager.Instance.Dispatch(new CheckEvent());
+        Press("Check");
         EngineHost.Click(next);
         EngineHost.Click(McAnswer(mc, 1, 2).gameObject);
-        EventManager.Instance.Dispatch(new CheckEvent());
+        Press("Check");
 
         Assert.Equal(2, mc.activityData.score);
         Assert.Equal(2, mc.activityData.attempts);
@@ -168,6 +178,7 @@ public class ActivitiesTests : EngineTest
         data.extraSentences.AddRange(new[] { "Extra 0", "Extra 1" });
         set?.Invoke(data);
         next = Child(act, "Next", typeof(SwitchPanel));
+        TemplateButtons(act);
         us.mainContainer = Child(act, "Container");
         us.extraPanel = Child(act, "Extra");
         Child(us.extraPanel, "Text", typeof(Text));
@@ -217,7 +228,7 @@ public class ActivitiesTests : EngineTest
 
         Arrange(s0, "the", "cat", "sleeps");
         Assert.Equal(new[] { "the", "cat", "sleeps", "." }, Words(s0));
-        EventManager.Instance.Dispatch(new CheckEvent());
+        Press("Check");
         Assert.Equal(1, us.activityData.score);
         Assert.True(s0.GetComponent<Sentence>().isCorrect);
         Assert.Equal("The", Words(s0)[0]);
@@ -239,7 +250,7 @@ public class ActivitiesTests : EngineTest
         Assert.False(s0.transform.GetChild(2).GetComponent<Word>().enabled);
         Assert.Equal(1, us.activityData.score);
 
-        EventManager.Instance.Dispatch(new RestartEvent());
+        Press("Restart");
         Assert.False(s0.GetComponent<Sentence>().isCorrect);
         Assert.Contains("the", Words(s0));
         Assert.NotEqual(new[] { "the", "cat", "sleeps", "." }, Words(s0));
@@ -255,24 +266,23 @@ public class ActivitiesTests : EngineTest
     {
         Lesson("us01", 2);
         UnityEngine.Random.InitState(11);
-        // Sentence 0 keeps its capital; sentence 1 keeps its first word fixed and locked.
+        // Sentence 0 keeps its capital; sentence 1 keeps its first word fixed and locked, lowercased.
         Unscramble us = UnscrambleScene(out _, typeof(Sentence), d =>
         {
             d.nonCapitalized.Add(0);
-            d.nonCapitalized.Add(1);
             d.staticFirst.Add(1);
         }, "Anna|has|a|dog|.", "My|friend|is|here|.");
         GameObject s0 = us.ActivityObjects[0], s1 = us.ActivityObjects[1];
         Assert.Contains("Anna", Words(s0));
-        Assert.Equal("My", Words(s1)[0]);
+        Assert.Equal("my", Words(s1)[0]);
         Assert.False(s1.transform.GetChild(0).GetComponent<Word>().enabled);
 
         Arrange(s0, "Anna", "has", "a", "dog");
-        EventManager.Instance.Dispatch(new CheckEvent());
+        Press("Check");
         Assert.True(s0.GetComponent<Sentence>().isCorrect);
-        EventManager.Instance.Dispatch(new RestartEvent());
+        Press("Restart");
         Assert.Contains("Anna", Words(s0));
-        Assert.Equal("My", Words(s1)[0]);
+        Assert.Equal("my", Words(s1)[0]);
         Assert.False(s1.transform.GetChild(0).GetComponent<Word>().enabled);
         Assert.True(s1.transform.GetChild(1).GetComponent<Word>().enabled);
         Assert.Empty(EngineHost.Errors);

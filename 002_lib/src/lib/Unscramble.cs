@@ -179,7 +179,7 @@ public class Unscramble : MainManager {
 		foreach(Transform child in obj.transform) {
 			if(child.gameObject.GetComponent<Word>() != null) {
 				// In staticFirst sentences the first word stays locked and hidden.
-				if(!(Data.staticFirst.Contains(ActivityObjects.IndexOf(obj)) && child.transform.GetChild(0).GetComponent<Text>().text == sentenceString[0])){
+				if(!(Data.staticFirst.Contains(ActivityObjects.IndexOf(obj)) && child.transform.GetChild(0).GetComponent<Text>().text.LowercaseFirst() == sentenceString[0].LowercaseFirst())){
 					child.gameObject.GetComponent<Word>().enabled = true;
 					child.gameObject.SetAlpha(255);	
 				}
