@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using lib;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -13,6 +15,7 @@ using Xunit;
 public abstract class EngineTest : IDisposable
 {
     protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "lessons-test-" + Guid.NewGuid().ToString("N"));
+    protected string content => Path.Combine(dataPath, "content");
 
     protected EngineTest()
     {
@@ -44,4 +47,23 @@ public abstract class EngineTest : IDisposable
     }
 
     protected static T Add<T>(GameObject parent, string name) where T : Component => Child(parent, name).AddComponent<T>();
+
+    /// <summary>
+    /// The boot scene as the start builds it: each manager its own root object, the packs under
+    /// content and fetched from url; the scene's other objects go under the "Boot" root given to
+    /// more. Every root then wakes.
+    /// </summary>
+    protected void BootScene(string url, bool embedded = false, Action<GameObject> more = null)
+    {
+        MainSettings settings = SceneRoot("MainSettings").AddComponent<MainSettings>();
+        settings.DEFAULT_PATH = content;
+        settings.SERVER_URL = url;
+        settings.EMBEDDED_ASSETS = embedded;
+        SceneRoot("SaveLoadManager").AddComponent<SaveLoadManager>();
+        SceneRoot("EventManager").AddComponent<EventManager>();
+        SceneRoot("PopupManager").AddComponent<PopupManager>();
+        SceneRoot("AssetBundleLoader").AddComponent<AssetBundleLoader>();
+        more?.Invoke(SceneRoot("Boot"));
+        foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects()) root.SetActive(true);
+    }
 }

@@ -56,7 +56,6 @@ public class LessonLibraryTests : EngineTest
     }
 
     PackServer server;
-    string content => Path.Combine(dataPath, "content");
 
     public override void Dispose()
     {
@@ -108,22 +107,6 @@ public class LessonLibraryTests : EngineTest
         EngineHost.Step();
     }
 
-    /// <summary>The boot scene's managers, inactive; kept across loads when asked.</summary>
-    GameObject BootScene(string url, bool embedded = false, bool keep = true)
-    {
-        GameObject boot = SceneRoot("Boot");
-        MainSettings settings = Add<MainSettings>(boot, "MainSettings");
-        settings.DEFAULT_PATH = content;
-        settings.SERVER_URL = url;
-        settings.EMBEDDED_ASSETS = embedded;
-        Add<SaveLoadManager>(boot, "SaveLoadManager");
-        Add<EventManager>(boot, "EventManager");
-        Add<PopupManager>(boot, "PopupManager");
-        Add<AssetBundleLoader>(boot, "AssetBundleLoader");
-        if (keep) UnityEngine.Object.DontDestroyOnLoad(boot);
-        return boot;
-    }
-
     static DLC Pack(string id) => new DLC { id = id, name = "Lesson " + id, fileName = id + ".zip" };
 
     bool Downloaded(string id)
@@ -157,11 +140,13 @@ public class LessonLibraryTests : EngineTest
 
     BootDownloader Boot(string url, bool embedded = false)
     {
-        GameObject boot = BootScene(url, embedded, false);
-        BootDownloader downloader = Add<BootDownloader>(boot, "BootDownloader");
-        downloader.bootCanvas = Child(boot, "BootCanvas");
-        downloader.files.Add(new DLC { id = "bookmenu", name = "Book menu", fileName = "Assets.zip" });
-        boot.SetActive(true);
+        BootDownloader downloader = null;
+        BootScene(url, embedded, boot =>
+        {
+            downloader = Add<BootDownloader>(boot, "BootDownloader");
+            downloader.bootCanvas = Child(boot, "BootCanvas");
+            downloader.files.Add(new DLC { id = "bookmenu", name = "Book menu", fileName = "Assets.zip" });
+        });
         return downloader;
     }
 
@@ -232,7 +217,7 @@ public class LessonLibraryTests : EngineTest
     public void LessonButtonOffersDownloadShowsProgressThenOpensLesson()
     {
         server = new PackServer("L1.zip");
-        BootScene(server.Url).SetActive(true);
+        BootScene(server.Url);
         GameObject menu = SceneRoot("BookMenu");
         LessonDownloader button = LessonButton<LessonDownloader>(menu, "L1");
         menu.SetActive(true);
@@ -268,7 +253,7 @@ public class LessonLibraryTests : EngineTest
     [Fact]
     public void LessonButtonRefusedConnectionOffersRetry()
     {
-        BootScene(Refused).SetActive(true);
+        BootScene(Refused);
         GameObject menu = SceneRoot("BookMenu");
         LessonDownloader button = LessonButton<LessonDownloader>(menu, "L1");
         menu.SetActive(true);
@@ -291,7 +276,7 @@ public class LessonLibraryTests : EngineTest
     public void GroupTabShowsItsGroupThenDownloadsAndDeletesIt()
     {
         server = new PackServer("L1.zip", "L2.zip", "L3.zip");
-        BootScene(server.Url).SetActive(true);
+        BootScene(server.Url);
         SaveLoadManager.Instance.lessonID = "L3";
         SaveLoadManager.Instance.Save("L3.Info", new LessonData());
 
@@ -364,7 +349,7 @@ public class LessonLibraryTests : EngineTest
     public void DownloadAllFetchesEveryPackWithWelcomeFirstAndXmasLast()
     {
         server = new PackServer("Welcome.zip", "L1.zip", "L2.zip", "Xmas.zip");
-        BootScene(server.Url).SetActive(true);
+        BootScene(server.Url);
         var (download, delete, buttons) = Library();
         var order = new[] { "Welcome.zip", "L1.zip", "L2.zip", "Xmas.zip" };
         Assert.Equal(order, download.files.Select(f => f.fileName));
@@ -390,7 +375,7 @@ public class LessonLibraryTests : EngineTest
     [Fact]
     public void DeleteAllRemovesEveryPackAndItsSaves()
     {
-        BootScene(Refused).SetActive(true);
+        BootScene(Refused);
         string[] ids = { "Welcome", "L1", "L2", "Xmas" };
         foreach (string id in ids) OnDevice(id);
         var (_, delete, buttons) = Library();
@@ -415,7 +400,7 @@ public class LessonLibraryTests : EngineTest
     [Fact]
     public void ScannedPageOpensItsDownloadedLessonAndChangePopupLoadsOnYes()
     {
-        BootScene(Refused).SetActive(true);
+        BootScene(Refused);
         GameObject ar = SceneRoot("ARCamera");
         var page = Add<OnTrackFoundManagerSceneLessons>(ar, "Page12");
         page.currentScanningPage = "Lesson1AR";
@@ -432,8 +417,12 @@ public class LessonLibraryTests : EngineTest
         Assert.True(Loaded("Lesson1AR"));
         Assert.Equal(1, SceneManager.sceneCount);
 
-        // The lesson's scene offers to change to another scanned lesson.
+        // In the lesson's scene, another downloaded page asks before changing lesson.
+        OnDevice("L2");
         GameObject lesson = SceneRoot("Lesson1AR");
+        page = Add<OnTrackFoundManagerSceneLessons>(lesson, "Page20");
+        page.currentScanningPage = "Lesson2AR";
+        page.currentBundleName = "L2/l2";
         var manager = Add<MultiSceneARManager>(lesson, "MultiSceneARManager");
         manager.changeLessonPopUp = Child(lesson, "ChangeLesson");
         manager.changeLessonPopUp.SetActive(false);
@@ -442,16 +431,15 @@ public class LessonLibraryTests : EngineTest
         yes.onClick.AddListener(manager.ChangeLessonYes);
         no.onClick.AddListener(manager.ChangeLessonNo);
         lesson.SetActive(true);
-        Assert.Same(manager, MultiSceneARManager.MyVars);
 
-        manager.currentScanningPage = "Lesson2AR";
-        manager.currentBundleName = "L2/l2";
-        manager.UpdatePopUp();
+        page.RaiseTrackingFound();
+        EngineHost.Step();
         Assert.True(manager.changeLessonPopUp.activeSelf);
         Assert.Contains("Lesson2AR", manager.changePopUpMessage.text);
+        Assert.False(Loaded("Lesson2AR"));
         EngineHost.Click(no.gameObject);
         Assert.False(manager.changeLessonPopUp.activeSelf);
-        manager.UpdatePopUp();
+        page.RaiseTrackingFound();
         EngineHost.Click(yes.gameObject);
         EngineHost.Step();
         Assert.True(Loaded("Lesson2AR"));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using lib;
 using UnityEngine;
@@ -11,13 +12,7 @@ using Xunit;
 /// </summary>
 public class ProgressTests : EngineTest
 {
-    // The saves registry, kept across scene loads as the boot scene's managers are.
-    static SaveLoadManager Saves()
-    {
-        var go = new GameObject("SaveLoadManager");
-        Object.DontDestroyOnLoad(go);
-        return go.AddComponent<SaveLoadManager>();
-    }
+    static SaveLoadManager Saves() => new GameObject("SaveLoadManager").AddComponent<SaveLoadManager>();
 
     static LessonData Info(string lessonID)
     {
@@ -26,7 +21,8 @@ public class ProgressTests : EngineTest
         return data;
     }
 
-    // The lesson menu as the lesson's bundle holds it: its setup with a part and two activities, and the title bar.
+    // The lesson menu as the lesson's bundle holds it: its setup with a part and two activities, the
+    // title bar and the first activity's button.
     static GameObject LessonMenu(string title)
     {
         GameObject menu = SceneRoot("LessonMenu");
@@ -43,18 +39,46 @@ public class ProgressTests : EngineTest
         GameObject bar = Child(menu, "TitleBar");
         Child(bar, "Text", typeof(Text));
         bar.AddComponent<TitleBar>();
+        Child(menu, "Act1Button", typeof(SceneLoader)).GetComponent<SceneLoader>().sceneName = "Act1";
         menu.SetActive(true);
-        EngineHost.Step();
         return menu;
     }
 
-    [Fact]
-    public void LessonSetupWritesItsRecordOnceAndSceneDataWritesBack()
+    // The first activity as its scene holds it: multiple choice with its buttons and the way back.
+    static void Activity()
     {
-        SaveLoadManager saves = Saves();
-        GameObject menu = LessonMenu("Lesson 1: Machines");
+        GameObject act = SceneRoot("Act1");
+        act.AddComponent<SceneData>();
+        MChoice mc = act.AddComponent<MChoice>();
+        Child(act, "Next", typeof(SwitchPanel));
+        ActivitiesTests.TemplateButtons(act);
+        Child(act, "Back", typeof(ToBack));
+        mc.ActivityObjects.Add(ActivitiesTests.McPanelObject(act, "Q0", 1));
+        act.SetActive(true);
+    }
 
-        Assert.Equal("Lesson 1: Machines", menu.GetComponentInChildren<Text>().text);
+    [Fact]
+    public void LessonButtonOpensTheMenuWhoseActivityRecordIsWrittenBackWhenLeft()
+    {
+        // From the boot scene, with lesson L1 on the device, its button in the book menu.
+        Directory.CreateDirectory(Path.Combine(content, "L1"));
+        Storage.Instance.SaveData("L1.zip", new DLC { fileName = "L1.zip", isDownloaded = true });
+        BootScene("");
+        GameObject book = SceneRoot("BookMenu");
+        LessonDownloader lesson = Child(book, "L1", typeof(Button)).AddComponent<LessonDownloader>();
+        lesson.files.Add(new DLC { id = "L1", name = "Lesson L1", fileName = "L1.zip" });
+        lesson.sceneName = "LessonMenu";
+        lesson.bundlePath = "L1/l1";
+        book.SetActive(true);
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name == "LessonMenu") LessonMenu("Lesson 1: Machines");
+            if (scene.name == "Act1") Activity();
+        };
+
+        EngineHost.Click(lesson.gameObject);
+        EngineHost.Run(2);
+        Assert.Equal("Lesson 1: Machines", Object.FindObjectOfType<TitleBar>().GetComponentInChildren<Text>().text);
         Assert.Equal("L1/l1", AssetBundleLoader.Instance.LessonBundlePath);
         Assert.Equal(2, LessonSetup.numOfActs);
         LessonData info = Info("L1");
@@ -63,37 +87,35 @@ public class ProgressTests : EngineTest
         Assert.True(info.data[1].isActivity && info.data[1].showOnScore);
         Assert.False(info.data[0].isActivity);
 
-        // The activity opens over the lesson; its SceneData finds its record by the scene's name.
-        SceneManager.LoadScene("Act1", LoadSceneMode.Additive);
-        EngineHost.Step();
-        GameObject act = SceneRoot("Act1");
-        var sd = Add<SceneData>(act, "SceneData");
-        act.SetActive(true);
+        // The activity opens over the lesson menu; its SceneData finds its record by the scene's name.
+        EngineHost.Click(GameObject.Find("Act1Button"));
+        EngineHost.Run(2);
+        Assert.Equal(new[] { "LessonMenu", "Act1" }, Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name));
+        SceneData sd = Object.FindObjectOfType<SceneData>();
         Assert.Equal("L1", sd.lessonID);
         Assert.Equal("Act1", sd.sceneID);
         Assert.Equal(5, sd.activityData.totalScore);
-        sd.activityData.score = 4;
-        sd.activityData.isCompleted = true;
-        Object.Destroy(act);
-        EngineHost.Step();
+        EngineHost.Click(ActivitiesTests.McAnswer(Object.FindObjectOfType<MChoice>(), 0, 1).gameObject);
+        EngineHost.Click(GameObject.Find("Check"));
 
-        // Reopened, the lesson keeps its record.
-        Object.Destroy(menu);
-        EngineHost.Step();
-        LessonMenu("Lesson 1: Machines");
+        // Back in the menu, the record holds the score and the attempt; it is not written again.
+        EngineHost.Click(GameObject.Find("Back"));
+        EngineHost.Run(2);
+        Assert.Equal(1, SceneManager.sceneCount);
+        Assert.True(SceneManager.GetSceneByName("LessonMenu").isLoaded);
         info = Info("L1");
         Assert.Equal(3, info.data.Count);
-        Assert.Equal(4, info.data[1].score);
-        Assert.True(info.data[1].isCompleted);
-        Assert.False(info.data[2].isCompleted);
+        Assert.Equal(1, info.data[1].score);
+        Assert.Equal(1, info.data[1].attempts);
+        Assert.True(info.data[1].isChecked);
+        Assert.False(info.data[2].isChecked);
 
-        // The registry lists the record once and outlives its manager.
-        Object.Destroy(saves.gameObject);
+        // The registry lists the lesson's saves once and outlives its manager.
+        Object.Destroy(SaveLoadManager.Instance.gameObject);
         EngineHost.Step();
-        saves = Saves();
-        SavedLesson lesson = Assert.Single(saves.SavedLessons);
-        Assert.Equal("L1", lesson.lessonID);
-        Assert.Equal(new[] { "L1.Info" }, lesson.saves);
+        SavedLesson saved = Assert.Single(Saves().SavedLessons);
+        Assert.Equal("L1", saved.lessonID);
+        Assert.Equal(new[] { "L1.Info", "L1Act1" }, saved.saves);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -146,6 +168,7 @@ public class ProgressTests : EngineTest
         saves.lessonID = "L2";
         saves.Save("L2.Info", new LessonData());
         LessonMenu("Lesson 1");
+        EngineHost.Step();
         saves.Save("L1Act1", new MChoiceSave());
 
         GameObject act = SceneRoot("Act1");

@@ -276,7 +276,6 @@ public class ScenesTests : EngineTest
         Assert.Equal(1f, menu.myLoadingSlider.GetComponent<Slider>().value);
         Assert.NotEqual("VideoPlayer360", SceneManager.GetActiveScene().name);
         EngineHost.Run(2);
-        SceneManager.sceneLoaded -= load;
         Assert.Equal("VideoPlayer360", SceneManager.GetActiveScene().name);
         Assert.True(menu);
         Assert.Equal(Application.persistentDataPath + "/tours/egypt.mp4", player.Path);

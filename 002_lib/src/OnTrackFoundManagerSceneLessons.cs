@@ -18,10 +18,19 @@ public class OnTrackFoundManagerSceneLessons : DefaultTrackableEventHandler
         DLC myDLC = new DLC();
         SaveLoadManager.Instance.Load<DLC>(parts[0] + ".zip" , myDLC);
 
-        // The scene loads only once that record says the download finished.
+        // The scene loads only once that record says the download finished; in a lesson's AR
+        // scene its MultiSceneARManager asks first.
         if (myDLC.isDownloaded)
         {
-            AssetBundleLoader.Instance.loadScene(currentScanningPage, currentBundleName, true);
+            MultiSceneARManager manager = MultiSceneARManager.MyVars;
+            if (manager != null)
+            {
+                manager.currentScanningPage = currentScanningPage;
+                manager.currentBundleName = currentBundleName;
+                manager.UpdatePopUp();
+            }
+            else
+                AssetBundleLoader.Instance.loadScene(currentScanningPage, currentBundleName, true);
         }
 
     }

@@ -84,7 +84,10 @@ public class SaveLoadManager : MonoBehaviour
     private void Awake()
     {
         if (Instance == null)
+        {
             Instance = this;
+            DontDestroyOnLoad(gameObject);
+        }
         else if (Instance != this)
             Destroy(gameObject);
 

@@ -64,9 +64,10 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
+            // As in Unity, only a root object is kept; a child stays in its scene.
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go == null) return;
-            go.transform.root.gameObject.MoveToScene(SceneManagement.SceneManager.DontDestroyScene);
+            if (go == null || go.transform.parent != null) return;
+            go.MoveToScene(SceneManagement.SceneManager.DontDestroyScene);
         }
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));

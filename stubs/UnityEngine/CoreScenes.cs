@@ -71,6 +71,7 @@ namespace UnityEngine.SceneManagement
         {
             scenes.Clear();
             pending.Clear();
+            sceneLoaded = null;
             active = new LoadedScene { name = firstScene, buildIndex = 0 };
             scenes.Add(active);
         }
