@@ -20,7 +20,8 @@ public class QuizGamesTests : EngineTest
     const string Lesson = "L7";
 
     static readonly string[] Questions = { "I ___ a cat.", "She ___ to school ___ bus.", "They ___ happy." };
-    static readonly string[] Options = { "have#has#having", "goes ... by#go ... in#going ... on", "are#is#am" };
+    // The last question has fewer options than there are answer buttons.
+    static readonly string[] Options = { "have#has#having", "goes ... by#go ... in#going ... on", "are#is" };
 
     /// <summary>A quiz scene: what the Inspector links on the game script, and how its clips go on.</summary>
     class Game

@@ -622,7 +622,7 @@ public class SpaceCowGameSceneScript : MonoBehaviour {
     }
 
     public void ResetAllToInitialState() {
-        for (int a = 0; a < Answers.Length; a++) {
+        for (int a = 0; a < numOfAns; a++) {
             Answers[a].GetComponentInChildren<Text>().color = initialColor;
             Answers[a].interactable = true;
         }
