@@ -215,10 +215,11 @@ public class VocabularyTests : EngineTest
         public Button playAll, pause, stop, english, greek;
     }
 
-    // Rows named after their clips, in a list that also holds a heading; the play all, pause,
-    // stop and show/hide buttons.
+    // Lesson L1's rows named after their clips, in a list that also holds a heading; the play all,
+    // pause, stop and show/hide buttons. Stars start dimmed.
     static Words WordList(GameObject root, params (string en, string gr, string[] traps)[] words)
     {
+        Lesson("L1");
         var w = new Words { source = root.AddComponent<AudioSource>(), rows = new GameObject[words.Length] };
         GameObject list = Child(root, "Words");
         Add<Text>(list, "Heading");
@@ -233,6 +234,7 @@ public class VocabularyTests : EngineTest
             c.highlight = Add<Image>(row, "Highlight");
             c.highlight.gameObject.SetActive(false);
             c.favourite = Child(row, "Star", typeof(Image), typeof(VocabularyFavouriteClick)).GetComponent<Image>();
+            c.favourite.color = new Color(1f, 1f, 1f, 0.5f);
             Btn(row, "Flag").gameObject.AddComponent<ShowHideText>().TextToShowHide = c.wordGreek;
             c.audioClip = Clip(row.name);
             c.spellingTrapIndexes = words[i].traps;
@@ -304,6 +306,15 @@ public class VocabularyTests : EngineTest
         Click(w.playAll);
         Assert.Equal("L1W2", w.source.clip.name);
 
+        // A click on one word leaves play all: once it ends, the buttons are back as Stop puts them.
+        Click(Part(w, 2, "Play"));
+        Assert.Equal("L1W4", w.source.clip.name);
+        EngineHost.RunSeconds(1.5f);
+        Assert.False(w.source.isPlaying || Lit(w, 2));
+        Assert.True(On(w.playAll) && !On(w.pause) && !w.stop.interactable);
+        Click(w.playAll);
+        Assert.Equal("L1W2", w.source.clip.name);
+
         Click(popup.transform.Find("Close"));
         Assert.False(popup.activeSelf || w.source.isPlaying || Lit(w, 0));
         Assert.Empty(EngineHost.Errors);
@@ -312,7 +323,11 @@ public class VocabularyTests : EngineTest
     [Fact]
     public void WordList_ShowsHidesTranslationsAndStarsWords()
     {
-        Lesson("L1");
+        // Starred in the dictionary: battery of this lesson, robot of another.
+        var starred = new FavouriteSave();
+        starred.favouriteList.Add(new FavouriteSaveContainer { EnglishWord = "robot", lesson = "L2" });
+        starred.favouriteList.Add(new FavouriteSaveContainer { EnglishWord = "battery", lesson = "L1" });
+        Storage.Instance.SaveData("FavouriteSave", starred);
         GameObject root = SceneRoot("Vocabulary");
         Words w = WordList(root, ("robot", "ρομπότ", null), ("battery", "μπαταρία", null));
         root.SetActive(true);
@@ -332,14 +347,15 @@ public class VocabularyTests : EngineTest
         Click(w.greek);
         Assert.Equal("255 255", alphas("Greek"));
 
-        // The star goes into the favourites the dictionary reads; a second click takes it off.
+        // The stars show the saved favourites; a click takes one off, a second puts it back.
         GameObject star = Part(w, 1, "Star");
+        Assert.Equal("0.5 1", string.Join(" ", w.rows.Select(r => r.GetComponent<WordContainer>().favourite.color.a)));
         Click(star);
-        Assert.Equal("battery L1", Saved());
-        Assert.Equal(1f, star.GetComponent<Image>().color.a);
-        Click(star);
-        Assert.Equal("", Saved());
+        Assert.Equal("robot L2", Saved());
         Assert.Equal(0.5f, star.GetComponent<Image>().color.a);
+        Click(star);
+        Assert.Equal("robot L2,battery L1", Saved());
+        Assert.Equal(1f, star.GetComponent<Image>().color.a);
     }
 
     // ---------------------------------------------------------------- spelling traps
@@ -364,6 +380,9 @@ public class VocabularyTests : EngineTest
         c.checkBtn = Btn(page, "Check");
         c.tryAgainBtn = Btn(page, "TryAgain");
 
+        // Opened over the lesson, as its activities are.
+        SceneManager.LoadScene("Vocabulary", LoadSceneMode.Additive);
+        EngineHost.Step();
         GameObject root = SceneRoot("Vocabulary");
         root.AddComponent<SceneData>().activityData = new ActivityData { infoShow = true };
         Child(root, "EventSystem", typeof(EventSystem));

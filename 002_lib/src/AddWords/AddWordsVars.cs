@@ -51,9 +51,10 @@ namespace AddWords
 
         /// <summary>
         /// Reads the list from the scene when none is known or the known one is gone or hidden;
-        /// the rows are the children of the parent of the first shown WordContainer.
+        /// the rows are the children of the parent of the first shown WordContainer. Each row's
+        /// star then shows whether the word is among the lesson's saved favourites.
         /// </summary>
-        static void FindWordList()
+        public static void FindWordList()
         {
             if (listParent != null && listParent.gameObject.activeInHierarchy)
                 return;
@@ -72,13 +73,18 @@ namespace AddWords
             listParent = row.transform.parent;
             currentActiveList.Clear();
             spellingTraps.Clear();
+            FavouriteSave favouriteSave = LoadFavourites();
 
             foreach (Transform child in listParent)
             {
                 currentActiveList.Add(child.gameObject);
 
                 WordContainer word = child.GetComponent<WordContainer>();
-                if (word != null && word.spellingTrapIndexes != null && word.spellingTrapIndexes.Length > 0)
+                if (word == null)
+                    continue;
+                word.isFavourite = favouriteSave.favouriteList.Exists(f => IsFavouriteOf(f, word));
+                ShowStar(word);
+                if (word.spellingTrapIndexes != null && word.spellingTrapIndexes.Length > 0)
                     spellingTraps.Add(child.gameObject);
             }
         }
@@ -103,14 +109,11 @@ namespace AddWords
         }
 
         /// <summary>
-        /// Plays the first word of the queue through its play button. An empty queue ends Play
-        /// All and puts the buttons back as Stop does.
+        /// Plays the first word of the queue through its play button. An empty queue, at its end
+        /// or emptied by a click on one word, ends Play All and puts the buttons back as Stop does.
         /// </summary>
         public static void FindNextWordToPlay()
         {
-            if (!playAllClicked)
-                return;
-
             if (playAllList.Count == 0)
             {
                 playAllClicked = false;
@@ -119,6 +122,9 @@ namespace AddWords
                     stopAll.StopAllPlayingSounds();
                 return;
             }
+
+            if (!playAllClicked)
+                return;
 
             // Invoking onClick plays the word without the pointer click that would leave Play All.
             playAllList[0].GetComponentInChildren<PlayOneWord>().GetComponent<Button>().onClick.Invoke();
@@ -158,11 +164,9 @@ namespace AddWords
             WordContainer word = row.GetComponent<WordContainer>();
             string lesson = SaveLoadManager.Instance.lessonID;
 
-            FavouriteSave favouriteSave = new FavouriteSave();
-            if (Storage.Instance.DataSaveExists("FavouriteSave"))
-                Storage.Instance.LoadData<FavouriteSave>("FavouriteSave", favouriteSave);
+            FavouriteSave favouriteSave = LoadFavourites();
 
-            int removed = favouriteSave.favouriteList.RemoveAll(f => f.EnglishWord == word.wordEnglish.text && f.lesson == lesson);
+            int removed = favouriteSave.favouriteList.RemoveAll(f => IsFavouriteOf(f, word));
             word.isFavourite = removed == 0;
             if (word.isFavourite)
             {
@@ -172,12 +176,31 @@ namespace AddWords
                 favouriteSave.favouriteList.Add(fcon);
             }
 
-            // The star is shown full when starred and dimmed when not.
+            ShowStar(word);
+
+            Storage.Instance.SaveData<FavouriteSave>("FavouriteSave", favouriteSave);
+        }
+
+        static FavouriteSave LoadFavourites()
+        {
+            FavouriteSave favouriteSave = new FavouriteSave();
+            Storage.Instance.LoadData<FavouriteSave>("FavouriteSave", favouriteSave);
+            return favouriteSave;
+        }
+
+        static bool IsFavouriteOf(FavouriteSaveContainer favourite, WordContainer word)
+        {
+            return favourite.EnglishWord == word.wordEnglish.text && favourite.lesson == SaveLoadManager.Instance.lessonID;
+        }
+
+        /// <summary>
+        /// The star is shown full when starred and dimmed when not.
+        /// </summary>
+        static void ShowStar(WordContainer word)
+        {
             Color color = word.favourite.color;
             color.a = word.isFavourite ? 1f : 0.5f;
             word.favourite.color = color;
-
-            Storage.Instance.SaveData<FavouriteSave>("FavouriteSave", favouriteSave);
         }
     }
 }
