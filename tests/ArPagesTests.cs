@@ -264,8 +264,16 @@ public class ArPagesTests : EngineTest
         actions.techDoctor = Child(actions.gameObject, "Doctor", typeof(Animator));
         actions.techActionBtns = Enumerable.Range(0, 3).Select(i => Btn(p.section.mainMenu, "Action" + i, () => actions.TechAction(i)).gameObject).ToArray();
         p.spawnBtns[3].onClick.AddListener(actions.ShowActionBtn);
-        Open(p);
 
+        // The first find plays only the intro; the projector starts with section 0 when it ends.
+        p.root.SetActive(true);
+        EngineHost.Step();
+        Track(p.track, true);
+        EngineHost.RunSeconds(1.5f);
+        Assert.False(pm.projectorOn || Triggered(pm.projectorAnimator, "ClosedToOpen") || player.IsPlaying);
+        Assert.Empty(EngineHost.Errors);
+        p.intro.RaiseEndReached();
+        EngineHost.RunSeconds(1.1f);
         Assert.Equal(dataPath + "/Lesson13/NS_0.mp4", player.Path);
         Assert.True(player.IsPlaying);
         player.RaiseEndReached();
@@ -304,6 +312,7 @@ public class ArPagesTests : EngineTest
         EngineHost.RunSeconds(2.5f);
         Click(p.audioBtns[0]);
         Assert.Same(p.infos[3].myInfoClip, p.narration.arAudioSource.clip);
+        Assert.Empty(EngineHost.Errors);
     }
 
     // The museum guide walks to painting spots; the scene places spot k at x = spots[k].

@@ -39,6 +39,9 @@ public class ProjectorManager : MonoBehaviour
 
     public void OnTargetFoundActions()
     {
+        // The first find plays only the intro; the projector starts with section 0 when it ends.
+        if (!SectionManager.MyVars.firstSpawnDone)
+            return;
         replayVideo.SetActive(true);
         StartProjectedVideo();
     }
