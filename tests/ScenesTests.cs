@@ -79,7 +79,7 @@ public class ScenesTests : EngineTest
         nav.pathMagic = Child(root, "Route", typeof(PathMagic));
         GameObject world = Child(root, "World", typeof(Animator), typeof(EgyptWorldManager));
         MeshRenderer house = Add<MeshRenderer>(world, "House");
-        house.sharedMaterial = Mat("Stone");
+        house.materials = new[] { Mat("Stone"), Mat("Roof") };
         var egypt = world.GetComponent<EgyptWorldManager>();
         egypt.myHolloGraphMaterial = Mat("Holo");
         egypt.techContainer = Child(root, "TechContainer");
@@ -89,7 +89,7 @@ public class ScenesTests : EngineTest
         root.SetActive(true);
         Assert.Equal("Holo", house.sharedMaterial.name);
         EngineHost.RunSeconds(2.8f);
-        Assert.Equal("Stone (Instance)", house.sharedMaterial.name);
+        Assert.Equal(new[] { "Stone (Instance)", "Roof (Instance)" }, house.materials.Select(m => m.name));
         Assert.True(egypt.techContainer.activeSelf);
         Assert.True(route.IsPlaying);
         Assert.True(State(nav.flagAnimator[1], "Flag_hided") && State(nav.doorAnimator[0], "DoorClosed"));
@@ -129,13 +129,13 @@ public class ScenesTests : EngineTest
         Set(m, "Tech_China", smoke);
         Set(m, "Tech_Cloth", smoke);
         MeshRenderer a = Add<MeshRenderer>(world, "A"), b = Add<MeshRenderer>(world, "B");
-        a.sharedMaterial = Mat("Stone");
+        a.materials = new[] { Mat("Stone"), Mat("Glass") };
         b.sharedMaterial = Mat("Gold");
 
         root.SetActive(true);
         Assert.Equal("Holo", b.sharedMaterial.name);
         EngineHost.RunSeconds(3f);
-        Assert.Equal("Stone (Instance)", a.sharedMaterial.name);
+        Assert.Equal(new[] { "Stone (Instance)", "Glass (Instance)" }, a.materials.Select(m => m.name));
         Assert.Equal("Gold (Instance)", b.sharedMaterial.name);
         Assert.True(tech.activeSelf);
         Assert.Equal(manager == typeof(WorldManager), smoke.GetBool("Smoke"));
@@ -158,9 +158,12 @@ public class ScenesTests : EngineTest
         space.techContainer = Child(root, "TechContainer");
         space.techContainer.SetActive(false);
         MeshRenderer rocket = Add<MeshRenderer>(world, "Rocket");
-        rocket.sharedMaterial = Mat("Metal");
+        rocket.materials = new[] { Mat("Metal"), Mat("Window") };
 
+        // Shown, hidden and shown again before its reveal: the hologram is not saved as the rocket's own.
         root.SetActive(true);
+        world.SetActive(false);
+        world.SetActive(true);
         EngineHost.RunSeconds(1.2f);
         Assert.True(space.techContainer.activeSelf);
         EngineHost.RunSeconds(3f);
@@ -168,11 +171,12 @@ public class ScenesTests : EngineTest
 
         // The reveal animation's event.
         world.SendMessage("ChangeToInit");
-        Assert.Equal("Metal (Instance)", rocket.sharedMaterial.name);
+        Assert.Equal(new[] { "Metal (Instance)", "Window (Instance)" }, rocket.materials.Select(m => m.name));
         world.SetActive(false);
         world.SetActive(true);
         Assert.True(State(world.GetComponent<Animator>(), "State"));
         Assert.Equal("Metal (Instance)", rocket.sharedMaterial.name);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]

@@ -12,7 +12,7 @@ public class EgyptWorldManager : MonoBehaviour
     public Material myHolloGraphMaterial;
 
     public bool effeDone;
-    public List<Material> defaultMats = new List<Material>();
+    public List<Material[]> defaultMats = new List<Material[]>();
 
     public bool effeDoneMat;
 
@@ -77,9 +77,9 @@ public class EgyptWorldManager : MonoBehaviour
         Renderer[] rends = gameObject.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in rends)
         {
-            // Saves one material per renderer, in GetComponentsInChildren order; ShowRest relies
+            // Saves each renderer's materials, in GetComponentsInChildren order; ShowRest relies
             // on that order.
-            defaultMats.Add(r.material);
+            defaultMats.Add(r.materials);
             Material[] ms = new Material[r.materials.Length];
 
             for (int i = 0; i < r.materials.Length; i++)
@@ -100,7 +100,7 @@ public class EgyptWorldManager : MonoBehaviour
             {
                 // Index i pairs renderer and material only while the child hierarchy keeps the
                 // same renderers in the same order.
-                rends2[i].material = defaultMats[i];
+                rends2[i].materials = defaultMats[i];
             }
 
             // Restores the materials only once.

@@ -12,7 +12,7 @@ public class GreeceWorldManager : MonoBehaviour
     public Material myHolloGraphMaterial;
 
     public bool effeDone;
-    public List<Material> defaultMats = new List<Material>();
+    public List<Material[]> defaultMats = new List<Material[]>();
 
     public bool effeDoneMat;
 
@@ -65,9 +65,9 @@ public class GreeceWorldManager : MonoBehaviour
         Renderer[] rends = gameObject.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in rends)
         {
-            // One saved material per renderer, in child order; ShowRest restores by the same
+            // Each renderer's materials are saved in child order; ShowRest restores by the same
             // index.
-            defaultMats.Add(r.material);
+            defaultMats.Add(r.materials);
             Material[] ms = new Material[r.materials.Length];
 
             for (int i = 0; i < r.materials.Length; i++)
@@ -88,7 +88,7 @@ public class GreeceWorldManager : MonoBehaviour
             {
                 // Relies on the same renderers, in the same order, as when the materials were
                 // saved.
-                rends2[i].material = defaultMats[i];
+                rends2[i].materials = defaultMats[i];
             }
 
             // Stops the restore from running a second time.

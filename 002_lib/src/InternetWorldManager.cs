@@ -8,7 +8,7 @@ public class InternetWorldManager : MonoBehaviour
     public Material myHolloGraphMaterial;
 
     public bool effeDone;
-    public List<Material> defaultMats = new List<Material>();
+    public List<Material[]> defaultMats = new List<Material[]>();
 
     public bool effeDoneMat;
 
@@ -62,7 +62,7 @@ public class InternetWorldManager : MonoBehaviour
         Renderer[] rends = gameObject.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in rends)
         {
-            defaultMats.Add(r.material);
+            defaultMats.Add(r.materials);
             Material[] ms = new Material[r.materials.Length];
 
             for (int i = 0; i < r.materials.Length; i++)
@@ -81,7 +81,7 @@ public class InternetWorldManager : MonoBehaviour
             Renderer[] rends2 = gameObject.GetComponentsInChildren<Renderer>();
             for (int i = 0; i < defaultMats.Count; i++)
             {
-                rends2[i].material = defaultMats[i];
+                rends2[i].materials = defaultMats[i];
             }
 
         }

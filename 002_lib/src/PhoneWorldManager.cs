@@ -12,7 +12,7 @@ public class PhoneWorldManager : MonoBehaviour
     public Material myHolloGraphMaterial;
     public bool effeDone;
     public bool effeDoneMat;
-    public List<Material> defaultMats = new List<Material>();
+    public List<Material[]> defaultMats = new List<Material[]>();
 
     public GameObject techContainer; //so i know when structure is spawned
 
@@ -50,15 +50,15 @@ public class PhoneWorldManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Records one material per renderer, the first one, before replacing every slot. ShowRest
-    /// relies on this list matching the child renderer order.
+    /// Records each renderer's materials before replacing every slot. ShowRest relies on this list
+    /// matching the child renderer order.
     /// </summary>
     private void ChangeMaterial(Material newMat)
     {
         Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in rs)
         {
-            defaultMats.Add(r.material);
+            defaultMats.Add(r.materials);
             Material[] current = new Material[r.materials.Length];
             for (int i = 0; i < r.materials.Length; i++)
             {
@@ -69,8 +69,7 @@ public class PhoneWorldManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores by index, so the renderer list must still match the one seen in ChangeMaterial. A
-    /// renderer with several slots gets back only its first material.
+    /// Restores by index, so the renderer list must still match the one seen in ChangeMaterial.
     /// </summary>
     private void ShowRest()
     {
@@ -79,7 +78,7 @@ public class PhoneWorldManager : MonoBehaviour
             Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
             for (int i = 0; i < defaultMats.Count; i++)
             {
-                rs[i].material = defaultMats[i];
+                rs[i].materials = defaultMats[i];
             }
             effeDoneMat = true;
         }

@@ -12,7 +12,7 @@ public class TelegraphWorldManager : MonoBehaviour
     public Material myHolloGraphMaterial;
     public bool effeDone;
     public bool effeDoneMat;
-    public List<Material> defaultMats = new List<Material>();
+    public List<Material[]> defaultMats = new List<Material[]>();
 
 
     public GameObject techContainer; //so i know when structure is spawned
@@ -57,9 +57,9 @@ public class TelegraphWorldManager : MonoBehaviour
         Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in rs)
         {
-            // Only each renderer's first material is stored. Restoration maps the list back to
-            // renderers by their position.
-            defaultMats.Add(r.material);
+            // Each renderer's materials are stored. Restoration maps the list back to renderers
+            // by their position.
+            defaultMats.Add(r.materials);
             Material[] current = new Material[r.materials.Length];
             for (int i = 0; i < r.materials.Length; i++)
             {
@@ -78,7 +78,7 @@ public class TelegraphWorldManager : MonoBehaviour
             Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
             for (int i = 0; i < defaultMats.Count; i++)
             {
-                rs[i].material = defaultMats[i];
+                rs[i].materials = defaultMats[i];
             }
             effeDoneMat = true;
         }

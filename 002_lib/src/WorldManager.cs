@@ -13,7 +13,7 @@ public class WorldManager : MonoBehaviour
     public Material myHolloGraphMaterial;
     public bool effeDone;
     public bool effeDoneMat;
-    public List<Material> defaultMats = new List<Material>();
+    public List<Material[]> defaultMats = new List<Material[]>();
 
     public Animator Tech_China;
     public Animator Tech_Cloth;
@@ -57,7 +57,7 @@ public class WorldManager : MonoBehaviour
         Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in rs)
         {
-            defaultMats.Add(r.material);
+            defaultMats.Add(r.materials);
             Material[] current = new Material[r.materials.Length];
             for (int i = 0; i < r.materials.Length; i++)
             {
@@ -101,7 +101,7 @@ public class WorldManager : MonoBehaviour
             Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
             for (int i = 0; i < defaultMats.Count; i++)
             {
-                rs[i].material = defaultMats[i];
+                rs[i].materials = defaultMats[i];
             }
             effeDoneMat = true;
         }

@@ -10,7 +10,7 @@ public class WorldManager_Space : MonoBehaviour
     public static WorldManager_Space MyVars;
     public Material myHolloGraphMaterial;
     public bool effeDone;
-    public List<Material> defaultMats = new List<Material>();
+    public List<Material[]> defaultMats = new List<Material[]>();
 
     public GameObject techContainer; //so i know when structure is spawned
     public bool SmokeSignals;
@@ -31,8 +31,7 @@ public class WorldManager_Space : MonoBehaviour
 
     private void OnEnable()
     {
-        // Until ChangeToInit has run, every enable reapplies the hologram material and appends to
-        // defaultMats again.
+        // Until ChangeToInit has run, every enable reapplies the hologram material.
         if (!effeDone)
         {
             ChangeMaterial(myHolloGraphMaterial);
@@ -53,7 +52,7 @@ public class WorldManager_Space : MonoBehaviour
             Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
             for (int i = 0; i < defaultMats.Count; i++)
             {
-                rs[i].material = defaultMats[i];
+                rs[i].materials = defaultMats[i];
             }
             SmokeSignals = true;
             effeDone = true;
@@ -63,10 +62,13 @@ public class WorldManager_Space : MonoBehaviour
 
     private void ChangeMaterial(Material newMat)
     {
+        // Only the first swap saves: on a later enable the renderers already hold the hologram.
+        bool save = defaultMats.Count == 0;
         Renderer[] rs = gameObject.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in rs)
         {
-            defaultMats.Add(r.material);
+            if (save)
+                defaultMats.Add(r.materials);
             Material[] current = new Material[r.materials.Length];
             for (int i = 0; i < r.materials.Length; i++)
             {
