@@ -162,9 +162,7 @@ public class QuizGamesTests : EngineTest
         Dropdown d = row.GetComponentInChildren<Dropdown>();
         // The Inspector's link to the row, which Unity's copy of the row keeps.
         d.onValueChanged.AddListener(_ => row.SendMessage("OnDropDownValueChange"));
-        int index = d.options.FindIndex(o => o.text == option);
-        d.value = index == 0 ? 1 : 0;
-        d.value = index;
+        d.value = d.options.FindIndex(o => o.text == option);
     }
 
     static Game Golf()
@@ -384,6 +382,9 @@ public class QuizGamesTests : EngineTest
         Assert.Equal(1f, g.finalPanel.GetComponentInChildren<Scrollbar>().value);
         Assert.True(Shown(Row(g, 1), "Correct"));
         Assert.True(Shown(Row(g, 3), "Wrong"));
+        string first = Row(g, 2).GetComponentInChildren<Dropdown>().options[0].text;
+        Choose(Row(g, 2), first);
+        Assert.Equal(first.Split(" ... ")[1], Row(g, 2).transform.Find("Text/Answer2_2").GetComponent<Text>().text);
         Choose(Row(g, 2), "goes ... by");
         Assert.Equal("by", Row(g, 2).transform.Find("Text/Answer2_2").GetComponent<Text>().text);
         Click(g.checkAll);

@@ -160,13 +160,20 @@ namespace UnityEngine.UI
         public int value
         {
             get { return m_Value; }
-            set
-            {
-                if (value == m_Value || m_Options.Count == 0) return;
-                m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
-                RefreshShownValue();
-                m_OnValueChanged.Invoke(m_Value);
-            }
+            set { Set(value, true); }
+        }
+
+        public void SetValueWithoutNotify(int input)
+        {
+            Set(input, false);
+        }
+
+        void Set(int input, bool notify)
+        {
+            if (input == m_Value || m_Options.Count == 0) return;
+            m_Value = Mathf.Clamp(input, 0, m_Options.Count - 1);
+            RefreshShownValue();
+            if (notify) m_OnValueChanged.Invoke(m_Value);
         }
 
         protected override void Start()
