@@ -204,7 +204,7 @@ public class ActivitiesTests : EngineTest
     {
         for (int k = 0; k < order.Length; k++)
         {
-            Transform word = sentence.transform.Cast<Transform>().First(w => Label(w) == order[k]);
+            Transform word = sentence.transform.Cast<Transform>().Skip(k).First(w => Label(w) == order[k]);
             if (word.GetSiblingIndex() == k) continue;
             EngineHost.Click(word.gameObject);
             EngineHost.Click(sentence.transform.GetChild(k).gameObject);
@@ -264,27 +264,33 @@ public class ActivitiesTests : EngineTest
     [Fact]
     public void Unscramble_CaseAndStaticFirstRules()
     {
-        Lesson("us01", 2);
+        Lesson("us01", 4);
         UnityEngine.Random.InitState(11);
-        // Sentence 0 keeps its capital; sentence 1 keeps its first word fixed and locked, lowercased.
-        Unscramble us = UnscrambleScene(out _, typeof(Sentence), d =>
+        // Sentence 0 keeps its capital; sentences 1 and 3 keep their first word fixed and locked,
+        // lowercased; sentence 2 lowercases its first word only; sentence 3 has one word to move.
+        Unscramble us = UnscrambleScene(out GameObject next, typeof(Sentence), d =>
         {
             d.nonCapitalized.Add(0);
-            d.staticFirst.Add(1);
-        }, "Anna|has|a|dog|.", "My|friend|is|here|.");
-        GameObject s0 = us.ActivityObjects[0], s1 = us.ActivityObjects[1];
+            d.staticFirst.AddRange(new[] { 1, 3 });
+        }, "Anna|has|a|dog|.", "My|dog|likes|my|cat|.", "Tom|saw|Tom|.", "Hi|Tom|!");
+        GameObject s0 = us.ActivityObjects[0], s1 = us.ActivityObjects[1], s2 = us.ActivityObjects[2];
         Assert.Contains("Anna", Words(s0));
         Assert.Equal("my", Words(s1)[0]);
         Assert.False(s1.transform.GetChild(0).GetComponent<Word>().enabled);
 
         Arrange(s0, "Anna", "has", "a", "dog");
+        EngineHost.Click(next);
+        Arrange(s1, "my", "dog", "likes", "my", "cat");
+        EngineHost.Click(next);
+        Arrange(s2, "tom", "saw", "Tom");
+        // Sentence 3 has no other order, so it scores as it stands.
         Press("Check");
-        Assert.True(s0.GetComponent<Sentence>().isCorrect);
+        Assert.Equal(4, us.activityData.score);
         Press("Restart");
         Assert.Contains("Anna", Words(s0));
         Assert.Equal("my", Words(s1)[0]);
         Assert.False(s1.transform.GetChild(0).GetComponent<Word>().enabled);
-        Assert.True(s1.transform.GetChild(1).GetComponent<Word>().enabled);
+        Assert.All(s1.GetComponentsInChildren<Word>(true).Skip(1), w => Assert.True(w.enabled));
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -51,17 +51,19 @@ public class Unscramble : MainManager {
 			GameObject sentence = Instantiate(sentencePrefab) as GameObject;
 			// Sentence text is split on "|"; e.g. "I|am|here|." gives three words and a last part.
 			List<string> sentenceString = new List<string>(text.Split(new string[]{"|"}, System.StringSplitOptions.None));
+			bool firstWord = true;
 			foreach(string word in sentenceString){
 				// Compares by value, so a word equal to the last part also goes to the ending
 				// slot.
 				if(word != sentenceString[sentenceString.Count-1]){
 					GameObject childWord = Instantiate(wordPrefab) as GameObject;
 					childWord.transform.GetChild(0).GetComponent<Text>().text = word;
-					// Lowercases the first word unless the sentence index is in nonCapitalized;
-					// UppercaseFirst restores it on a correct check.
-					if(!Data.nonCapitalized.Contains(Data.listOfSentences.IndexOf(text)) && word == sentenceString[0]){
+					// Lowercases the first word, not a later repeat of it, unless the sentence index is
+					// in nonCapitalized; UppercaseFirst restores it on a correct check.
+					if(!Data.nonCapitalized.Contains(Data.listOfSentences.IndexOf(text)) && firstWord){
 						childWord.transform.GetChild(0).GetComponent<Text>().text = childWord.transform.GetChild(0).GetComponent<Text>().text.LowercaseFirst();
 					}
+					firstWord = false;
 					childWord.transform.SetParent(sentence.transform, false);
 					continue;
 				}
@@ -178,8 +180,9 @@ public class Unscramble : MainManager {
 		obj.GetComponent<Sentence>().isCorrect = false;
 		foreach(Transform child in obj.transform) {
 			if(child.gameObject.GetComponent<Word>() != null) {
-				// In staticFirst sentences the first word stays locked and hidden.
-				if(!(Data.staticFirst.Contains(ActivityObjects.IndexOf(obj)) && child.transform.GetChild(0).GetComponent<Text>().text.LowercaseFirst() == sentenceString[0].LowercaseFirst())){
+				// In staticFirst sentences the first word, never moved from index 0, stays locked and
+				// hidden.
+				if(!(Data.staticFirst.Contains(ActivityObjects.IndexOf(obj)) && child.GetSiblingIndex() == 0)){
 					child.gameObject.GetComponent<Word>().enabled = true;
 					child.gameObject.SetAlpha(255);	
 				}
@@ -228,9 +231,10 @@ public class Unscramble : MainManager {
 			
 					tempS += child.GetChild(0).GetComponent<Text>().text;
 		}
-		// Reshuffles whenever the result already spells the answer; a sentence with only one
-		// arrangement would recurse without end.
-		if(sentence.GetComponent<Sentence>().stringText == tempS.UppercaseFirst()){
+		// Reshuffles whenever the result already spells the answer, if there are two words to
+		// move; with one, every shuffle spells it.
+		int movable = sentence.GetComponentsInChildren<Word>(true).Length - (Data.staticFirst.Contains(ActivityObjects.IndexOf(sentence)) ? 1 : 0);
+		if(movable > 1 && sentence.GetComponent<Sentence>().stringText == tempS.UppercaseFirst()){
 			swapWords(sentence);
 		}
 
