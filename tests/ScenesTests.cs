@@ -183,7 +183,8 @@ public class ScenesTests : EngineTest
     public void ImageTargetsLoadedFromStorageGetHandlerAndAugmentation()
     {
         WriteDataSet("page1", "page2");
-        GameObject dino = new GameObject("Dino");
+        GameObject dino = new GameObject("Dino", typeof(MeshRenderer));
+        dino.GetComponent<MeshRenderer>().enabled = false;
         dino.SetActive(false);
         GameObject root = SceneRoot();
         var loader = Add<SDCardDataSetLoader>(root, "Loader");
@@ -200,6 +201,9 @@ public class ScenesTests : EngineTest
         Assert.Equal("Dino(Clone)", augmentation.name);
         Assert.True(augmentation.gameObject.activeSelf);
         Near(new Vector3(0.005f, 0.005f, 0.005f), augmentation.localScale);
+        // The camera sees page 2: its augmentation shows.
+        target.GetComponent<DefaultTrackableEventHandler>().RaiseTrackingFound();
+        Assert.True(augmentation.GetComponent<MeshRenderer>().enabled);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Vuforia.TrackableBehaviour>().Length);
     }
 

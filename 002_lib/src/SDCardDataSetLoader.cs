@@ -35,6 +35,13 @@ public class SDCardDataSetLoader : MonoBehaviour
             if (mDataset.Load(path, VuforiaUnity.StorageType.STORAGE_ABSOLUTE))
             {
                 mLoaded = true;
+
+                // Only an active dataset's targets are tracked; it is activated with the tracker
+                // stopped.
+                ObjectTracker objectTracker = TrackerManager.Instance.GetTracker<ObjectTracker>();
+                objectTracker.Stop();
+                objectTracker.ActivateDataSet(mDataset);
+                objectTracker.Start();
  
                 int i = 0;
                 // Get trackables from dataset

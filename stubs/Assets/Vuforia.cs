@@ -54,11 +54,40 @@ namespace Vuforia
         }
     }
 
+    /// <summary>
+    /// Tracks the targets of its active datasets while it runs; it runs from the start, as when
+    /// the camera opens.
+    /// </summary>
     public class ObjectTracker
     {
+        readonly List<DataSet> active = new List<DataSet>();
+        bool running = true;
+
         public DataSet CreateDataSet()
         {
             return new DataSet();
+        }
+
+        public bool ActivateDataSet(DataSet dataSet)
+        {
+            if (!active.Contains(dataSet)) active.Add(dataSet);
+            return true;
+        }
+
+        public void Stop()
+        {
+            running = false;
+        }
+
+        public bool Start()
+        {
+            running = true;
+            return true;
+        }
+
+        internal bool Tracks(DataSet dataSet)
+        {
+            return running && active.Contains(dataSet);
         }
     }
 
@@ -104,6 +133,7 @@ namespace Vuforia
                 GameObject go = new GameObject("New Game Object");
                 TrackableBehaviour tb = go.AddComponent<TrackableBehaviour>();
                 tb.TrackableName = name.Value;
+                tb.dataSet = this;
                 TrackerManager.Instance.GetStateManager().trackables.Add(tb);
             }
             return true;
@@ -113,6 +143,9 @@ namespace Vuforia
     public class TrackableBehaviour : MonoBehaviour
     {
         public string TrackableName { get; internal set; }
+
+        // The dataset it was loaded from; none for a target placed in the scene.
+        internal DataSet dataSet;
     }
 
     // Hides the target's own mesh at run time in the real engine; nothing is drawn here.
@@ -123,12 +156,16 @@ namespace Vuforia
 
 /// <summary>
 /// Outside the Vuforia namespace, as the files use it without importing it. Tracking is raised
-/// by a host or test with <see cref="RaiseTrackingFound"/> and <see cref="RaiseTrackingLost"/>.
+/// by a host or test with <see cref="RaiseTrackingFound"/> and <see cref="RaiseTrackingLost"/>;
+/// a target loaded from a dataset is found only while the tracker tracks that dataset. Found
+/// turns the renderers below the target on, lost turns them off.
 /// </summary>
 public class DefaultTrackableEventHandler : MonoBehaviour
 {
     public void RaiseTrackingFound()
     {
+        Vuforia.TrackableBehaviour tb = GetComponent<Vuforia.TrackableBehaviour>();
+        if (tb != null && tb.dataSet != null && !Vuforia.TrackerManager.Instance.GetTracker<Vuforia.ObjectTracker>().Tracks(tb.dataSet)) return;
         OnTrackingFound();
     }
 
@@ -139,9 +176,11 @@ public class DefaultTrackableEventHandler : MonoBehaviour
 
     protected virtual void OnTrackingFound()
     {
+        foreach (Renderer r in GetComponentsInChildren<Renderer>(true)) r.enabled = true;
     }
 
     protected virtual void OnTrackingLost()
     {
+        foreach (Renderer r in GetComponentsInChildren<Renderer>(true)) r.enabled = false;
     }
 }
