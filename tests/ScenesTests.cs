@@ -353,7 +353,9 @@ public class ScenesTests : EngineTest
         Assert.Equal("VirusSample(Clone)", copy.name);
         GameObject bullet = virus.transform.GetChild(0).gameObject;
         Assert.Equal("Bullet(Clone)", bullet.name);
-        EngineHost.RunSeconds(0.6f);
+        EngineHost.RunSeconds(0.45f);
+        Assert.True(Vector3.Distance(virus.transform.position, bullet.transform.position) < 0.1f);
+        EngineHost.RunSeconds(0.15f);
         Near(virus.transform.position, copy.position);
         Assert.False(bullet);
 
@@ -405,6 +407,7 @@ public class ScenesTests : EngineTest
         Transform cube = UnityEngine.Object.FindObjectsOfType<Transform>().Single(t => t.name == "Cube(Clone)");
         Near(new Vector3(0f, 1f, -1f), cube.position);
         Assert.Equal("Plain (Instance)", cube.GetComponent<MeshRenderer>().sharedMaterial.name);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]

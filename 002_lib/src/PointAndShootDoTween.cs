@@ -46,11 +46,11 @@ public class PointAndShootDoTween : MonoBehaviour
 
                     GameObject temp = Instantiate(bulletPrefab);
                     temp.transform.position = bulletStart.transform.position;
-                    // Parenting to the hit object makes DOLocalMove's target a local position, yet
-                    // target is a world position.
+                    // target is a world position, so the bullet moves in world space though parented
+                    // to the hit object.
                     temp.transform.parent = hit.transform;
                     temp.transform.DOLocalRotate(new Vector3(0,0,0), 0.8f, RotateMode.LocalAxisAdd);
-                    temp.transform.DOLocalMove(target, 0.5f, false);
+                    temp.transform.DOMove(target, 0.5f, false);
 
                     // Destruction is timed to the 0.5s move, so the bullet disappears as it
                     // arrives.

@@ -17,6 +17,8 @@ public class RotateObject : MonoBehaviour
 
     void OnEnable()
     {
+        // The spin of an earlier enable is dropped, so enables do not stack spins.
+        transform.DOKill();
         int dir = clockWise ? 1 : -1;
         // Incremental loops add 360° on each cycle, so the spin continues without snapping back.
         transform.DORotate(new Vector3(0, (360 * dir), 0), 5 * speed, RotateMode.WorldAxisAdd).SetEase(Ease.Linear).SetLoops(-1, LoopType.Incremental);

@@ -22,8 +22,8 @@ public class SelectObj : MonoBehaviour
     void Update()
     {
         // Only holding or barely sliding the first touch (delta under 1.2 pixels) counts as a
-        // selection, so a swipe does not relabel objects.
-        if (Input.GetTouch(0).phase == TouchPhase.Stationary || (Input.GetTouch(0).phase == TouchPhase.Moved && Input.GetTouch(0).deltaPosition.magnitude < 1.2f))
+        // selection, so a swipe does not relabel objects; with no touch there is nothing to read.
+        if (Input.touchCount > 0 && (Input.GetTouch(0).phase == TouchPhase.Stationary || (Input.GetTouch(0).phase == TouchPhase.Moved && Input.GetTouch(0).deltaPosition.magnitude < 1.2f)))
         {
             Camera cam = Camera.main;
             Ray ray = cam.ScreenPointToRay(Input.GetTouch(0).position);

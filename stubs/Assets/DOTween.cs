@@ -155,6 +155,19 @@ namespace DG.Tweening
             return count;
         }
 
+        // DOKill: kills the running tweens of one target.
+        internal static int Kill(Object target)
+        {
+            int count = 0;
+            foreach (Tween t in running)
+            {
+                if (!t.active || !ReferenceEquals(t.target, target)) continue;
+                t.Kill();
+                count++;
+            }
+            return count;
+        }
+
         internal static Tween Add(Object target, float duration, System.Action startup, System.Action<float> apply)
         {
             Tween t = new Tween();
@@ -225,12 +238,17 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tween DOMove(this Transform target, Vector3 endValue, float duration)
+        public static Tween DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             Vector3 from = Vector3.zero;
             return DOTween.Add(target, duration,
                 () => { from = target.position; },
-                p => { target.position = from + (endValue - from) * p; });
+                p => { target.position = Snap(from + (endValue - from) * p, snapping); });
+        }
+
+        public static int DOKill(this Component target)
+        {
+            return DOTween.Kill(target);
         }
 
         public static Tween DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
