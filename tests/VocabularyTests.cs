@@ -272,9 +272,14 @@ public class VocabularyTests : EngineTest
         root.SetActive(true);
         EngineHost.Step();
 
+        // A word clicked while another plays: the first one's end is not counted.
+        Click(Part(w, 0, "Play"));
+        EngineHost.RunSeconds(0.5f);
         Click(Part(w, 2, "Play"));
-        Assert.True(w.source.isPlaying && w.source.clip.name == "L1W4" && Lit(w, 2));
-        EngineHost.RunSeconds(1.5f);
+        Assert.True(w.source.isPlaying && w.source.clip.name == "L1W4" && Lit(w, 2) && !Lit(w, 0));
+        EngineHost.RunSeconds(0.7f);
+        Assert.True(Lit(w, 2));
+        EngineHost.RunSeconds(0.8f);
         Assert.False(w.source.isPlaying || Lit(w, 2));
 
         Click(w.playAll);
