@@ -26,7 +26,7 @@ public class MultiSceneARManager : MonoBehaviour
     public void UpdatePopUp()
     {
        // Built from currentScanningPage at call time, so set that field before calling.
-       textPopUp = "Do you want to Load" + currentScanningPage + "AR";
+       textPopUp = "Do you want to Load " + currentScanningPage + " AR";
         changePopUpMessage.text = textPopUp;
         changeLessonPopUp.SetActive(true);
     }

@@ -89,6 +89,8 @@ public class NavManager : MonoBehaviour
 
     public void ResetLoop()
     {
+        // A house stop still under way would index its arrays with currentPos - 1 = -1.
+        CancelInvoke();
         currentPos = 0;
         techScroll.SetActive(true);
         // doorAnimator and scrollAnimator must be at least as long as flagAnimator.

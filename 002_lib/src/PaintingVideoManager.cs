@@ -37,6 +37,8 @@ public class PaintingVideoManager : MonoBehaviour
 
     void OnDisable()
     {
+        // A video still waiting for the projector is dropped; OnEnable schedules it again.
+        CancelInvoke();
         replayVideo.SetActive(false);
         projectorPlayer.GetComponent<UMP.UniversalMediaPlayer>().Pause();
     }

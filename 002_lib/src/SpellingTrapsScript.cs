@@ -39,7 +39,7 @@ public class SpellingTrapsScript : MonoBehaviour
         {
             // Left and right arrows jump to the nearest blank that can still be edited, skipping
             // locked correct answers.
-            for (int i = currentTextIndex - 1; i >= 0; i--)
+            for (int i = Mathf.Min(currentTextIndex, currentSpellingTrap.answersList.Count) - 1; i >= 0; i--)
             {
                 if (currentSpellingTrap.answersList[i].GetComponent<InputField>().IsInteractable())
                 {
@@ -200,8 +200,10 @@ public class SpellingTrapsScript : MonoBehaviour
                 isCorrect = false;
             }
         }
-        // When all blanks match, Check stays shown but disabled; Try Again appears only after a
-        // mistake.
+        // The correct or the wrong sign shows the result. When all blanks match, Check stays shown
+        // but disabled; Try Again appears only after a mistake.
+        currentSpellingTrap.correct.gameObject.SetActive(isCorrect);
+        currentSpellingTrap.wrong.gameObject.SetActive(!isCorrect);
         if (!isCorrect)
         {
             currentSpellingTrap.checkBtn.gameObject.SetActive(false);

@@ -102,6 +102,9 @@ public class TechMuseumManager : MonoBehaviour
             print("normal distance" + speedValue);
         }
 
+        // A walk still under way is dropped: its move and its arrival.
+        CancelInvoke();
+        tech.transform.DOKill();
         // The target index is set after measuring distance from the old one.
         currentPosTech = k;
         MyTechMoveTween =  tech.transform.DOLocalMove(techPositions[currentPosTech].transform.localPosition, speedValue).SetEase(Ease.Linear);

@@ -21,8 +21,8 @@ public class WelcomeDownloader : LessonDownloader
 	{
 		foreach (DLC dlc in files)
 		{
-			FindObjectOfType<DownloadAllLessons>().files.Insert(0, dlc);
-			FindObjectOfType<DeleteAllLessons>().files.Insert(0, dlc);
+			FindObjectOfType<DownloadAllLessons>().files.Insert(files.IndexOf(dlc), dlc);
+			FindObjectOfType<DeleteAllLessons>().files.Insert(files.IndexOf(dlc), dlc);
 		}
 	}
 

@@ -344,6 +344,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time);
 
+        public void CancelInvoke() => EngineHost.CancelInvokes(this);
+
         public static void print(object message) => Debug.Log(message);
     }
 }
