@@ -794,8 +794,8 @@ public class CrazyGolfGameSceneScript : MonoBehaviour
 
 
 
-                // The height is the whole question's height, and bottom alignment sets the text on
-                // the last line. This only lines up for blanks on the first line.
+                // The height is the question's height so far, and bottom alignment sets the text on
+                // the last line so far, the blank's own.
                 placeAnswer.GetComponent<RectTransform>().sizeDelta = new Vector2(placeAnswer.preferredWidth, QuestionText.preferredHeight);
 
                 placeAnswer.text = "";

@@ -710,8 +710,8 @@ public class FishGameSceneScript : MonoBehaviour
                 placeAnswer = Instantiate(QuestionText, QuestionText.transform.parent);
                 placeAnswer.name = "Answer" + (AnswerSize + 1).ToString();
 
-                // The overlay uses only the x offset and keeps the first line's y, so blanks after
-                // a wrap line up with the first line.
+                // The overlay keeps the question's y and takes the blank's x on its line; its
+                // height, set below to the text's so far, and bottom alignment put it on that line.
                 placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + width, QuestionText.transform.localPosition.y, 0);
                 placeAnswer.alignment = TextAnchor.LowerLeft;
 
