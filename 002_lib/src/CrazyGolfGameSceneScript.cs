@@ -676,11 +676,7 @@ public class CrazyGolfGameSceneScript : MonoBehaviour
             }
             else
             {
-                // A last "..." option is chosen, without a change event, and dropped: the value then
-                // points past the options, so picking any of them, the first included, is a change.
-                newFinalPanelQuestionContainer.GetComponent<CrazyGolfQuestionContainer>().dropdown.AddOptions(new List<string> { "..." });
-                newFinalPanelQuestionContainer.GetComponent<CrazyGolfQuestionContainer>().dropdown.SetValueWithoutNotify(m_DropOptions.Count);
-                newFinalPanelQuestionContainer.GetComponent<CrazyGolfQuestionContainer>().dropdown.options.RemoveAt(m_DropOptions.Count);
+                newFinalPanelQuestionContainer.GetComponent<CrazyGolfQuestionContainer>().dropdown.ChooseNone();
                 newFinalPanelQuestionContainer.GetComponent<CrazyGolfQuestionContainer>().dropdown.captionText.text = "...";
             }
 

@@ -627,11 +627,7 @@ public class FishGameSceneScript : MonoBehaviour
             }
             else
             {
-                // A last "..." option is chosen, without a change event, and dropped: the value then
-                // points past the options, so picking any of them, the first included, is a change.
-                newFinalPanelQuestionContainer.GetComponent<FishQuestionContainer>().dropdown.AddOptions(new List<string> { "..." });
-                newFinalPanelQuestionContainer.GetComponent<FishQuestionContainer>().dropdown.SetValueWithoutNotify(tempList.Count);
-                newFinalPanelQuestionContainer.GetComponent<FishQuestionContainer>().dropdown.options.RemoveAt(tempList.Count);
+                newFinalPanelQuestionContainer.GetComponent<FishQuestionContainer>().dropdown.ChooseNone();
                 newFinalPanelQuestionContainer.GetComponent<FishQuestionContainer>().dropdown.captionText.text = "...";
             }
 

@@ -202,11 +202,7 @@ public class ResultsManager : MonoBehaviour
             }
             else                                                                                // if question has not been answered write the blank symbol instead
             {
-                // A last "..." option is chosen, without a change event, and dropped: the value then
-                // points past the options, so picking any of them, the first included, is a change.
-                finalPanelQuestionContainerList[i].GetComponent<QuestionContainer>().dropdown.AddOptions(new List<string> { "..." });
-                finalPanelQuestionContainerList[i].GetComponent<QuestionContainer>().dropdown.SetValueWithoutNotify(mainManager.splitAnswersArray[i].Length);
-                finalPanelQuestionContainerList[i].GetComponent<QuestionContainer>().dropdown.options.RemoveAt(mainManager.splitAnswersArray[i].Length);
+                finalPanelQuestionContainerList[i].GetComponent<QuestionContainer>().dropdown.ChooseNone();
                 finalPanelQuestionContainerList[i].GetComponent<QuestionContainer>().dropdown.captionText.text = "...";
             }
         }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using lib;
 
 /// <summary>
 /// Drives one fill-in-the-blank round: builds gap widths, shows one question at a time, checks
@@ -484,11 +485,7 @@ public class SpaceCowGameSceneScript : MonoBehaviour {
                 newFinalPanelQuestionContainer.GetComponent<SpaceCowQuestionContainer>().dropdown.captionText.text = givenAnswersArray[a];
             }
             else {
-                // A last "..." option is chosen, without a change event, and dropped: the value then
-                // points past the options, so picking any of them, the first included, is a change.
-                newFinalPanelQuestionContainer.GetComponent<SpaceCowQuestionContainer>().dropdown.AddOptions(new List<string> { "..." });
-                newFinalPanelQuestionContainer.GetComponent<SpaceCowQuestionContainer>().dropdown.SetValueWithoutNotify(tempList.Count);
-                newFinalPanelQuestionContainer.GetComponent<SpaceCowQuestionContainer>().dropdown.options.RemoveAt(tempList.Count);
+                newFinalPanelQuestionContainer.GetComponent<SpaceCowQuestionContainer>().dropdown.ChooseNone();
                 newFinalPanelQuestionContainer.GetComponent<SpaceCowQuestionContainer>().dropdown.captionText.text = "...";
             }
 

@@ -4,9 +4,20 @@ using UnityEngine.UI;
 
 namespace lib {
 	/// <summary>
-	/// Small helpers shared by the activity templates.
+	/// Small helpers shared by the activity templates and the quiz games.
 	/// </summary>
 	public static class Extensions {
+		/// <summary>
+		/// Leaves no option chosen: a last "..." option is chosen, without a change event, and
+		/// dropped, so the value points past the options and picking any of them, the first
+		/// included, is a change the dropdown shows and reports.
+		/// </summary>
+		public static void ChooseNone(this Dropdown dropdown) {
+			dropdown.AddOptions(new List<string> { "..." });
+			dropdown.SetValueWithoutNotify(dropdown.options.Count - 1);
+			dropdown.options.RemoveAt(dropdown.options.Count - 1);
+		}
+
 		/// <summary>
 		/// Shuffles the list in place with the engine's Random, every order being equally likely.
 		/// </summary>
