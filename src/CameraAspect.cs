@@ -4,8 +4,8 @@ public class CameraAspect : MonoBehaviour
 {
     void Update()
     {
-        float cameraAspectRatioRatio = 1.87f;
-        float currentAspectRatioScale = ((float)Screen.width / (float)Screen.height) / cameraAspectRatioRatio;
+        float cameraAspectRatio = 1.87f;
+        float currentAspectRatioScale = ((float)Screen.width / (float)Screen.height) / cameraAspectRatio;
         Camera camera = null;
 
         if (GetComponent<Camera>())
