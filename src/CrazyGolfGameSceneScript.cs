@@ -378,8 +378,7 @@ public class CrazyGolfGameSceneScript : MonoBehaviour
                         replaceString = replaceString + "_";
                     }
 
-                    var trimmedAnswer = replaceString + extra;
-                    wordArray[i][j] = trimmedAnswer;
+                    wordArray[i][j] = replaceString + extra;
 
                     answercounter++;
 
