@@ -74,7 +74,7 @@ public class DownloadAllLessons : DownloadFileManager, IPointerClickHandler, IDo
 	}
 
 	public void OnDownloadProgress(DownloadProgressEvent e){
-        ((PopupWindow)infoPopup.GetComponent<PopupWindow>()).info.text = e.fileName + "  -  "+ Math.Round(e.progress * 100) +" %" ;
+        infoPopup.GetComponent<PopupWindow>().info.text = e.fileName + "  -  "+ Math.Round(e.progress * 100) +" %" ;
 	}
 
 	public void OnDownloadStart(DownloadStartEvent e){
