@@ -83,12 +83,12 @@ public class GreeceWorldManager : MonoBehaviour
     {
         if (!effeDoneMat)
         {
-            Renderer[] rends2 = gameObject.GetComponentsInChildren<Renderer>();
+            Renderer[] rends = gameObject.GetComponentsInChildren<Renderer>();
             for (int i = 0; i < defaultMats.Count; i++)
             {
                 // Relies on the same renderers, in the same order, as when the materials were
                 // saved.
-                rends2[i].materials = defaultMats[i];
+                rends[i].materials = defaultMats[i];
             }
 
             // Stops the restore from running a second time.
