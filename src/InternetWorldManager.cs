@@ -78,10 +78,10 @@ public class InternetWorldManager : MonoBehaviour
     {
         if (!effeDoneMat)
         {
-            Renderer[] rends2 = gameObject.GetComponentsInChildren<Renderer>();
+            Renderer[] rends = gameObject.GetComponentsInChildren<Renderer>();
             for (int i = 0; i < defaultMats.Count; i++)
             {
-                rends2[i].materials = defaultMats[i];
+                rends[i].materials = defaultMats[i];
             }
 
         }
