@@ -23,7 +23,7 @@ public class SFXHandler : MonoBehaviour, IPointerClickHandler
         slider.onValueChanged.AddListener((a) => ValueChangeCheck());
 
         // Captured once, so sources created after Start are not adjusted.
-        audiosources = (AudioSource[])Object.FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+        audiosources = (AudioSource[])Object.FindObjectsOfType(typeof(AudioSource));
 
         slider.value = MainSettings.Instance.SFXVolume;
 
