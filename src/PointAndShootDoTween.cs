@@ -44,17 +44,17 @@ public class PointAndShootDoTween : MonoBehaviour
                     Vector3 objectDirection = direction / dis;
                     objectDirection.Normalize();
 
-                    GameObject temp = Instantiate(bulletPrefab);
-                    temp.transform.position = bulletStart.transform.position;
+                    GameObject bullet = Instantiate(bulletPrefab);
+                    bullet.transform.position = bulletStart.transform.position;
                     // target is a world position, so the bullet moves in world space though parented
                     // to the hit object.
-                    temp.transform.parent = hit.transform;
-                    temp.transform.DOLocalRotate(new Vector3(0,0,0), 0.8f, RotateMode.LocalAxisAdd);
-                    temp.transform.DOMove(target, 0.5f, false);
+                    bullet.transform.parent = hit.transform;
+                    bullet.transform.DOLocalRotate(new Vector3(0,0,0), 0.8f, RotateMode.LocalAxisAdd);
+                    bullet.transform.DOMove(target, 0.5f, false);
 
                     // Destruction is timed to the 0.5s move, so the bullet disappears as it
                     // arrives.
-                    Destroy(temp, 0.5f);
+                    Destroy(bullet, 0.5f);
                 }
             }
         }
@@ -62,11 +62,11 @@ public class PointAndShootDoTween : MonoBehaviour
 
     private void fireBullet(Vector3 direction, Vector3 target)
     {
-        GameObject temp = Instantiate(bulletPrefab);
-        temp.transform.position = bulletStart.transform.position;
-        temp.transform.rotation = Quaternion.Euler(0, 0, 0);
+        GameObject bullet = Instantiate(bulletPrefab);
+        bullet.transform.position = bulletStart.transform.position;
+        bullet.transform.rotation = Quaternion.Euler(0, 0, 0);
         print("bullet once");
-        temp.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.8f, RotateMode.LocalAxisAdd);
-        temp.transform.DOLocalMove(target, 0.5f, false);
+        bullet.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.8f, RotateMode.LocalAxisAdd);
+        bullet.transform.DOLocalMove(target, 0.5f, false);
     }
 }
