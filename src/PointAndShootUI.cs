@@ -24,9 +24,9 @@ public class PointAndShootUI : MonoBehaviour
     {
         // Enemy is looked up by tag but not used afterwards.
         GameObject Enemy = GameObject.FindGameObjectWithTag("Virus");
-        GameObject temp = Instantiate(bulletPrefab);
-        temp.transform.parent = bulletStart.transform.parent;
-        temp.transform.position = bulletStart.transform.position;
+        GameObject bullet = Instantiate(bulletPrefab);
+        bullet.transform.parent = bulletStart.transform.parent;
+        bullet.transform.position = bulletStart.transform.position;
     }
 
 
@@ -38,9 +38,9 @@ public class PointAndShootUI : MonoBehaviour
 
     private void fireBullet(Vector3 direction)
     {
-        GameObject temp = Instantiate(bulletPrefab);
-        temp.transform.position = bulletStart.transform.position;
-        temp.transform.rotation = Quaternion.Euler(0, 0, 0);
+        GameObject bullet = Instantiate(bulletPrefab);
+        bullet.transform.position = bulletStart.transform.position;
+        bullet.transform.rotation = Quaternion.Euler(0, 0, 0);
         print("bullet once");
     }
 }
