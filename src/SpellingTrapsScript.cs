@@ -105,10 +105,10 @@ public class SpellingTrapsScript : MonoBehaviour
 
             temp.GetComponent<SpellingTrapsContainer>().Word.text = "";
             temp.GetComponent<SpellingTrapsContainer>().WordGreek.text = AddWordsVars.SpellingTraps[i].GetComponent<WordContainer>().wordGreek.text;
-            string temp2 = AddWordsVars.SpellingTraps[i].GetComponent<WordContainer>().wordEnglish.text;
-            for (int j = 0; j < temp2.Length; j++)
+            string englishWord = AddWordsVars.SpellingTraps[i].GetComponent<WordContainer>().wordEnglish.text;
+            for (int j = 0; j < englishWord.Length; j++)
             {
-                char c = temp2[j];
+                char c = englishWord[j];
                 // Each letter gets a leading space: "cat" becomes " c a t", so letter n (1-based)
                 // sits at index 2n-1.
                 temp.GetComponent<SpellingTrapsContainer>().Word.text += " " + c.ToString();
@@ -221,10 +221,10 @@ public class SpellingTrapsScript : MonoBehaviour
 
         // The spaced word is rebuilt and old blanks destroyed, so every play starts a fresh round.
         currentSpellingTrap.GetComponent<SpellingTrapsContainer>().Word.text = "";
-        string temp2 = AddWordsVars.SpellingTraps[currentShowingSpellingTrapWordNumber].GetComponent<WordContainer>().wordEnglish.text;
-        for (int j = 0; j < temp2.Length; j++)
+        string englishWord = AddWordsVars.SpellingTraps[currentShowingSpellingTrapWordNumber].GetComponent<WordContainer>().wordEnglish.text;
+        for (int j = 0; j < englishWord.Length; j++)
         {
-            char ch = temp2[j];
+            char ch = englishWord[j];
             currentSpellingTrap.GetComponent<SpellingTrapsContainer>().Word.text += " " + ch.ToString();
         }
 
