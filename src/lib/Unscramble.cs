@@ -48,7 +48,7 @@ public class Unscramble : MainManager {
 
 	public virtual void CreateSentences() {
 		foreach(string text in Data.listOfSentences) {
-			GameObject sentence = Instantiate(sentencePrefab) as GameObject;
+			GameObject sentence = Instantiate(sentencePrefab);
 			// Sentence text is split on "|"; e.g. "I|am|here|." gives three words and a last part.
 			List<string> sentenceString = new List<string>(text.Split(new string[]{"|"}, System.StringSplitOptions.None));
 			bool firstWord = true;
@@ -56,7 +56,7 @@ public class Unscramble : MainManager {
 				// Compares by value, so a word equal to the last part also goes to the ending
 				// slot.
 				if(word != sentenceString[sentenceString.Count-1]){
-					GameObject childWord = Instantiate(wordPrefab) as GameObject;
+					GameObject childWord = Instantiate(wordPrefab);
 					childWord.transform.GetChild(0).GetComponent<Text>().text = word;
 					// Lowercases the first word, not a later repeat of it, unless the sentence index is
 					// in nonCapitalized; UppercaseFirst restores it on a correct check.
