@@ -95,12 +95,12 @@ public class EgyptWorldManager : MonoBehaviour
     {
         if (!effeDoneMat)
         {
-            Renderer[] rends2 = gameObject.GetComponentsInChildren<Renderer>();
+            Renderer[] rends = gameObject.GetComponentsInChildren<Renderer>();
             for (int i = 0; i < defaultMats.Count; i++)
             {
                 // Index i pairs renderer and material only while the child hierarchy keeps the
                 // same renderers in the same order.
-                rends2[i].materials = defaultMats[i];
+                rends[i].materials = defaultMats[i];
             }
 
             // Restores the materials only once.
