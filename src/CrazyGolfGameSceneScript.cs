@@ -642,7 +642,7 @@ public class CrazyGolfGameSceneScript : MonoBehaviour
 
                     // The blank is sized from the underscores with punctuation removed, then its
                     // text is replaced with the answer or left empty.
-                    placeAnswer.text = wordArray[i][j].Replace(".", "").Replace(",", "").Replace("!", ""); ;
+                    placeAnswer.text = wordArray[i][j].Replace(".", "").Replace(",", "").Replace("!", "");
                     placeAnswer.transform.localPosition = new Vector3(maxLineWidthTemp, placeAnswer.preferredHeight - newFinalPanelText.preferredHeight, 0);
                     placeAnswer.rectTransform.sizeDelta = new Vector2(placeAnswer.preferredWidth, placeAnswer.preferredHeight);
 
@@ -783,7 +783,7 @@ public class CrazyGolfGameSceneScript : MonoBehaviour
 
                 placeAnswer.alignment = TextAnchor.LowerCenter;
 
-                placeAnswer.text = placeAnswer.text = wordArray[Indexing][j].Replace(".", "").Replace(",", "").Replace("!", "");
+                placeAnswer.text = wordArray[Indexing][j].Replace(".", "").Replace(",", "").Replace("!", "");
 
                 QuestionText.text = QuestionText.text + wordArray[Indexing][j] + " ";
 

@@ -711,7 +711,7 @@ public class FishGameSceneScript : MonoBehaviour
                 placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + width, QuestionText.transform.localPosition.y, 0);
                 placeAnswer.alignment = TextAnchor.LowerLeft;
 
-                placeAnswer.text = placeAnswer.text = wordArray[Indexing][j].Replace(".", "").Replace(",", "").Replace("!", ""); ;
+                placeAnswer.text = wordArray[Indexing][j].Replace(".", "").Replace(",", "").Replace("!", "");
 
                 QuestionText.text += wordArray[Indexing][j] + " ";
 

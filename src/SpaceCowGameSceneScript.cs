@@ -546,7 +546,7 @@ public class SpaceCowGameSceneScript : MonoBehaviour {
                 placeAnswer.name = "Answer" + (tempCounter + 1);
                 placeAnswer.transform.localPosition = new Vector3(QuestionText.transform.localPosition.x + lineWidth, QuestionText.transform.localPosition.y, 0);
                 placeAnswer.alignment = TextAnchor.LowerCenter;
-                placeAnswer.text = placeAnswer.text = wordArray[Indexing][a].Replace(".", "").Replace(",", "").Replace("!", "");
+                placeAnswer.text = wordArray[Indexing][a].Replace(".", "").Replace(",", "").Replace("!", "");
                 QuestionText.text += wordArray[Indexing][a] + " ";
 
                 // Creates a placeholder text component the right size for each placeholder gap
