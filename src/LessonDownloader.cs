@@ -25,7 +25,7 @@ public class LessonDownloader : DownloadFileManager, IPointerClickHandler, IDown
 	
 	protected virtual void Awake()
 	{
-		GetComponent<Button>().interactable = isReady ? true : false;
+		GetComponent<Button>().interactable = isReady;
 	}
 	
 	public void OnPointerClick (PointerEventData eventData)
@@ -119,7 +119,7 @@ public class LessonDownloader : DownloadFileManager, IPointerClickHandler, IDown
 	{
 		// Re-checks readiness whenever the button is re-enabled, since a group download may have
 		// finished meanwhile.
-		GetComponent<Button>().interactable = isReady ? true : false;
+		GetComponent<Button>().interactable = isReady;
 		EventManager.Instance.AddListener<UpdateGroupEvent>(updateGroupButtons);
 	}
 
@@ -131,7 +131,7 @@ public class LessonDownloader : DownloadFileManager, IPointerClickHandler, IDown
 	void updateGroupButtons(UpdateGroupEvent e)
 	{
 		// Refreshes this button after any group download step.
-		GetComponent<Button>().interactable = isReady ? true : false;
+		GetComponent<Button>().interactable = isReady;
 	}
 	#endregion
 }

@@ -27,7 +27,7 @@ public class SFXHandler : MonoBehaviour, IPointerClickHandler
 
         slider.value = MainSettings.Instance.SFXVolume;
 
-        mute.interactable = slider.value == 0f ? false : true;
+        mute.interactable = slider.value != 0f;
 
         // The popup closes after delay seconds; every slider change stops the pending close and
         // restarts the wait.
@@ -81,7 +81,7 @@ public class SFXHandler : MonoBehaviour, IPointerClickHandler
             }
         }
 
-        mute.interactable = slider.value == 0f ? false : true;
+        mute.interactable = slider.value != 0f;
     }
 
     void OnDisable()
