@@ -143,7 +143,7 @@ public class Unscramble : MainManager {
 				// wrong.
 				if(Data.staticFirst.Contains(ActivityObjects.IndexOf(obj))){
 					obj.transform.GetChild(0).gameObject.GetComponent<Word>().enabled = false;
-					obj.transform.GetChild(0).gameObject.gameObject.SetAlpha(0);
+					obj.transform.GetChild(0).gameObject.SetAlpha(0);
 				}
 			}
 		LayoutRebuilder.ForceRebuildLayoutImmediate(obj.GetComponent<RectTransform>());
